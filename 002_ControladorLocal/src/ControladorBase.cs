@@ -1,0 +1,30 @@
+using System;
+using System.Configuration;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using ControladorLocal;
+
+public abstract class ControladorBase
+{
+    public static HttpClient _HttpClient
+    {
+        get
+        {
+            HttpClient httpClient = new HttpClient();
+
+            if (_TimeOut > 0)
+            {
+                // Tempo máximo de espera de resposta da API em segundos
+                httpClient.Timeout = TimeSpan.FromSeconds(_TimeOut);
+            }
+
+            httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", Util.tokenViewModel);
+
+            httpClient.BaseAddress = new Uri(ConfigurationManager.AppSettings["UrlApi"]);
+            httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+            return httpClient;
+        }
+    }
+
+    public static int _TimeOut { get; set; }
+}
