@@ -1,4 +1,3 @@
-using Common;
 using EntitiesViewModel;
 using EntitiesViewModel.Entities;
 using System;

@@ -113,11 +113,11 @@ namespace ControladorLocal.Produto
                 return valor;
             }
 
-            if (tipo.Equals(EnumTipoCalculo.Fixo) && regra.Equals(EnumRegraMatematica.Adicao))
+            if (tipo.Equals(EnumTipoCalculo.REAL) && regra.Equals(EnumRegraMatematica.SOMA))
             {
                 valorFinal = produto.Valor + valor;
             }
-            else if (tipo.Equals(EnumTipoCalculo.Fixo) && regra.Equals(EnumRegraMatematica.Subtracao))
+            else if (tipo.Equals(EnumTipoCalculo.REAL) && regra.Equals(EnumRegraMatematica.SUBTRACAO))
             {
                 valorFinal = produto.Valor - valor;
                 if (valorFinal < 0)
@@ -125,11 +125,11 @@ namespace ControladorLocal.Produto
                     valorFinal = 0;
                 }
             }
-            else if (tipo.Equals(EnumTipoCalculo.Porcentagem) && regra.Equals(EnumRegraMatematica.Adicao))
+            else if (tipo.Equals(EnumTipoCalculo.PERCENTUAL) && regra.Equals(EnumRegraMatematica.SOMA))
             {
                 valorFinal = produto.Valor + (produto.Valor * valor / 100);
             }
-            else if (tipo.Equals(EnumTipoCalculo.Porcentagem) && regra.Equals(EnumRegraMatematica.Subtracao))
+            else if (tipo.Equals(EnumTipoCalculo.PERCENTUAL) && regra.Equals(EnumRegraMatematica.SUBTRACAO))
             {
                 valorFinal = produto.Valor - (produto.Valor * valor / 100);
                 if (valorFinal < 0)

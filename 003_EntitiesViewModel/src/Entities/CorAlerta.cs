@@ -8,6 +8,7 @@ namespace EntitiesViewModel.Entities
     Vermelho,
     Verde,
     Amarelo,
-    Azul
+    Azul,
+    Laranja
   }
 }
