@@ -1,5 +1,4 @@
 using EntitiesViewModel.Entities;
-using LocalSyviNex.Util;
 using Newtonsoft.Json;
 using System;
 using System.Windows.Forms;

@@ -1,4 +1,3 @@
-using LocalSyviNex.Util;
 using System.IO;
 using System.Xml;
 
@@ -19,7 +18,7 @@ namespace LocalSyviNex.Classes
         /// </summary>
         public static ObjXmlEmpresa LerArquivoXml()
         {
-            string path = Path.Combine(Util.Util.ObterCaminhoArquivoXml(), Util.Util.MultiVersao);
+            string path = Path.Combine(Util.ObterCaminhoArquivoXml(), Util.MultiVersao);
             XmlDocument doc = new XmlDocument();
             doc.Load(path);
 

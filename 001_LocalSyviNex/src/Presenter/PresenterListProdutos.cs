@@ -45,9 +45,9 @@ namespace LocalSyviNex.Presenter
         }
         public Produto ObterPai(long? IdPai)
         {
-            // Matches against the IdPai of products already in the view list and returns the first
-            // hit. A null id returns null without searching.
-            return IdPai != null ? _view.ListProdutos.FirstOrDefault(x => x.IdPai == IdPai) : null;
+            // Returns the product of the view list whose IdProduto is IdPai. A null id returns null
+            // without searching.
+            return IdPai != null ? _view.ListProdutos.FirstOrDefault(x => x.IdProduto == IdPai) : null;
         }
 
     }

@@ -40,6 +40,7 @@ namespace LocalSyviNex.Programa
         private WebBrowser wbPedido;
         private Button btn_imprimir_direta;
         private Button btn_imprimir;
+        private Button btnDetalhesPedido;
 
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
@@ -200,6 +201,7 @@ namespace LocalSyviNex.Programa
                 string text2 = string.Empty;
                 foreach (ItemPedidoViewModel item in this._pedidoViewModel.ItensPedidoViewModel)
                 {
+                    this._listItensPedidos.Add(item);
                     var text3 = File.ReadAllText(path);
                     text3 = text3.Replace("{{NomeProduto}}", WebUtility.HtmlEncode(item.NomeProduto.ToString()));
                     if (!string.IsNullOrEmpty(item.Obs))
@@ -384,20 +386,20 @@ namespace LocalSyviNex.Programa
             {
                 for (int i = 0; i < qtdeCopias; i++)
                 {
-                    printTextOnly.Imprimir(textOnly.ObterStringParaImpressao(this._pedidoViewModel, configImpressora, TextOnly.ModeloDeImpressao.CUPOM_FISCAL));
+                    printTextOnly.Imprimir(textOnly.ObterStringParaImpressao(this._pedidoViewModel, configImpressora, TextOnly.ModeloDeImpressao.BALCAO));
                 }
             }
         }
 
-        private void PrintPageFicha(object sender, PrintPageEventArgs e)
+        internal static void PrintPageFicha(object sender, PrintPageEventArgs e)
         {
             ImprimirDocumento imprimirDocumento = (ImprimirDocumento)sender;
             FontStyle fontStyle = FontStyle.Regular;
-            if (this._configSistemaLocalViewModel.Negrito)
+            if (PedidoPrint.configImpressora.Negrito)
             {
                 fontStyle = FontStyle.Bold;
             }
-            using (Font font = new Font("Courier New", (float)this._configSistemaLocalViewModel.TamanhoFontPrint, fontStyle))
+            using (Font font = new Font("Courier New", (float)PedidoPrint.configImpressora.TamanhoFontPrint, fontStyle))
             {
                 float height = (float)font.GetHeight(e.Graphics);
                 float x = e.MarginBounds.Left;
@@ -510,6 +512,7 @@ namespace LocalSyviNex.Programa
             this.btn_imprimir_direta = new Button();
             this.btnAlterarStatusPeddido = new Button();
             this.btnAprovarPedido = new Button();
+            this.btnDetalhesPedido = new Button();
             this.wbPedido = new WebBrowser();
             this.pnlTop.SuspendLayout();
             base.SuspendLayout();
@@ -518,6 +521,7 @@ namespace LocalSyviNex.Programa
             this.pnlTop.Controls.Add(this.btn_imprimir_direta);
             this.pnlTop.Controls.Add(this.btnAlterarStatusPeddido);
             this.pnlTop.Controls.Add(this.btnAprovarPedido);
+            this.pnlTop.Controls.Add(this.btnDetalhesPedido);
             this.pnlTop.Dock = DockStyle.Top;
             this.pnlTop.Location = new Point(0, 0);
             this.pnlTop.Name = "pnlTop";
@@ -592,6 +596,19 @@ namespace LocalSyviNex.Programa
             this.btnAprovarPedido.TextAlign = ContentAlignment.MiddleLeft;
             this.btnAprovarPedido.UseVisualStyleBackColor = false;
             this.btnAprovarPedido.Click += new EventHandler(this.btnAprovarPedido_Click);
+            this.btnDetalhesPedido.BackColor = SystemColors.Highlight;
+            this.btnDetalhesPedido.FlatAppearance.BorderSize = 0;
+            this.btnDetalhesPedido.FlatStyle = FlatStyle.Flat;
+            this.btnDetalhesPedido.Font = new Font("Tahoma", 11f, FontStyle.Bold);
+            this.btnDetalhesPedido.ForeColor = SystemColors.Control;
+            this.btnDetalhesPedido.Location = new Point(394, 15);
+            this.btnDetalhesPedido.Margin = new Padding(10, 5, 10, 10);
+            this.btnDetalhesPedido.Name = "btnDetalhesPedido";
+            this.btnDetalhesPedido.Size = new Size(119, 46);
+            this.btnDetalhesPedido.TabIndex = 1091;
+            this.btnDetalhesPedido.Text = "Detalhes";
+            this.btnDetalhesPedido.UseVisualStyleBackColor = false;
+            this.btnDetalhesPedido.Click += new EventHandler(this.btnDetalhesPedido_Click);
             this.wbPedido.Dock = DockStyle.Fill;
             this.wbPedido.Location = new Point(0, 71);
             this.wbPedido.MinimumSize = new Size(20, 20);

@@ -26,7 +26,7 @@ namespace LocalSyviNex.PushAlert
             TopMost = true;
             // The sound plays when the form is constructed, even if ShowAlerta later returns
             // early.
-            Utilities.Util.EmitirAlertaSonoroSuave(1);
+            Util.EmitirAlertaSonoroSuave(1);
         }
 
         public void ShowAlerta(PedidosEmAtraso pedidoEmAtraso, CorAlerta corAlerta)
