@@ -38,7 +38,7 @@ namespace ControladorLocal.GradeIngrediente
                 // OK.
                 cadastrado = Policy.HandleResult<HttpResponseMessage>(message => !message.IsSuccessStatusCode)
                     .WaitAndRetry(10, i => TimeSpan.FromMilliseconds(300))
-                    .Execute(() => _HttpClient.PostAsJsonAsync("COLOCAR O CAMINHO DA API", gradeIngrediente).Result)?.StatusCode == HttpStatusCode.OK;
+                    .Execute(() => _HttpClient.PostAsJsonAsync("api/GradeIngrediente/Alterar", gradeIngrediente).Result)?.StatusCode == HttpStatusCode.OK;
             }
             catch (Exception e)
             {
@@ -56,7 +56,7 @@ namespace ControladorLocal.GradeIngrediente
                 // gives false.
                 cadastrado = Policy.HandleResult<HttpResponseMessage>(message => !message.IsSuccessStatusCode)
                     .WaitAndRetry(10, i => TimeSpan.FromMilliseconds(300))
-                    .Execute(() => _HttpClient.PostAsJsonAsync("COLOCAR O CAMINHO DA API", gradeIngrediente).Result)?.StatusCode == HttpStatusCode.OK;
+                    .Execute(() => _HttpClient.PostAsJsonAsync("api/GradeIngrediente/Cadastrar", gradeIngrediente).Result)?.StatusCode == HttpStatusCode.OK;
             }
             catch (Exception e)
             {

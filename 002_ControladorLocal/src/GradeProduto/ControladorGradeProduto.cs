@@ -42,7 +42,7 @@ namespace ControladorLocal.GradeProduto
                 // 2xx codes give false.
                 cadastrado = Policy.HandleResult<HttpResponseMessage>(message => !message.IsSuccessStatusCode)
                     .WaitAndRetry(10, i => TimeSpan.FromMilliseconds(300))
-                    .Execute(() => _HttpClient.PostAsJsonAsync("COLOCAR O CAMINHO DA API", gradeproduto).Result)?.StatusCode == HttpStatusCode.OK;
+                    .Execute(() => _HttpClient.PostAsJsonAsync("api/GradeProduto/Alterar", gradeproduto).Result)?.StatusCode == HttpStatusCode.OK;
             }
             catch (Exception e)
             {
@@ -60,7 +60,7 @@ namespace ControladorLocal.GradeProduto
                 // false.
                 cadastrado = Policy.HandleResult<HttpResponseMessage>(message => !message.IsSuccessStatusCode)
                     .WaitAndRetry(10, i => TimeSpan.FromMilliseconds(300))
-                    .Execute(() => _HttpClient.PostAsJsonAsync("COLOCAR O CAMINHO DA API", gradeproduto).Result)?.StatusCode == HttpStatusCode.OK;
+                    .Execute(() => _HttpClient.PostAsJsonAsync("api/GradeProduto/Cadastrar", gradeproduto).Result)?.StatusCode == HttpStatusCode.OK;
             }
             catch (Exception e)
             {
