@@ -2,6 +2,7 @@ using ControladorLocal;
 using ControladorLocal.Empresa;
 using EntitiesViewModel.Entities;
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -51,31 +52,53 @@ namespace Tests
             }
         };
 
+        private static readonly BlockingCollection<Action> fila = new BlockingCollection<Action>();
+
         /// <summary>
-        /// Runs the body on a thread of its own, as the program's UI thread, and rethrows what it
-        /// threw.
+        /// Runs the body on the one UI thread that all the tests' forms share, as the program's,
+        /// closes the forms it left open and rethrows what it threw.
         /// </summary>
         public static void Tela(Action corpo)
         {
             Exception erro = null;
-            Thread thread = new Thread(() =>
+            using (ManualResetEventSlim feito = new ManualResetEventSlim())
             {
-                try
+                fila.Add(() =>
                 {
-                    corpo();
-                }
-                catch (Exception e)
-                {
-                    erro = e;
-                }
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
+                    try
+                    {
+                        corpo();
+                    }
+                    catch (Exception e)
+                    {
+                        erro = e;
+                    }
+                    foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                    {
+                        form.Dispose();
+                    }
+                    feito.Set();
+                });
+                feito.Wait();
+            }
             if (erro != null)
             {
                 throw new Exception(erro.Message, erro);
             }
+        }
+
+        static Apoio()
+        {
+            Thread thread = new Thread(() =>
+            {
+                foreach (Action trabalho in fila.GetConsumingEnumerable())
+                {
+                    trabalho();
+                }
+            });
+            thread.IsBackground = true;
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
         }
 
         /// <summary>
@@ -86,7 +109,9 @@ namespace Tests
         {
             HashSet<Form> vistos = new HashSet<Form>(Application.OpenForms.Cast<Form>());
             List<string> textos = new List<string>();
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
+            // Mono's WebBrowser, which has no engine here, fails if its form is disabled (as a dialog
+            // over it does) before it has settled: each dialog gets half a second first.
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 500 };
             timer.Tick += (s, e) =>
             {
                 Form dialogo = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && !vistos.Contains(f));
@@ -99,9 +124,12 @@ namespace Tests
                 if (textos.Count > passos.Length)
                 {
                     dialogo.DialogResult = DialogResult.Cancel;
+                    dialogo.Close();
                     return;
                 }
-                passos[textos.Count - 1](dialogo);
+                // Run after the tick, so that a dialog the step opens gets ticks too.
+                Action<Form> passo = passos[textos.Count - 1];
+                dialogo.BeginInvoke(new Action(() => passo(dialogo)));
             };
             timer.Start();
             try
@@ -137,7 +165,7 @@ namespace Tests
         /// </summary>
         public static void Processar()
         {
-            for (int i = 0; i < 10; i++)
+            for (int i = 0; i < 25; i++)
             {
                 Application.DoEvents();
                 Thread.Sleep(20);

@@ -170,7 +170,9 @@ namespace Tests
         {
             IList<GradeProduto> grades = ControladorGradeProduto.ListarGradeProdutosAPI(new Produto { IdProduto = 101 }).Result;
 
-            Assert.Equal(new[] { "Adicionais", "Borda" }, grades.Select(g => g.Nome));
+            Assert.Equal(new long[] { 1, 2, 4 }, grades.Select(g => g.IdGradeProduto));
+            Assert.Equal("Adicionais", grades[0].Nome);
+            Assert.Equal(grades[0].Ingredientes.Select(i => i.IdIngredienteGrade), grades[2].Ingredientes.Select(i => i.IdIngredienteGrade));
             Assert.Equal(new[] { "Bacon", "Ovo" }, grades[0].Ingredientes.Select(i => i.Descricao));
             Assert.Null(ControladorGradeProduto.ListarGradeProdutosAPI(null).Result);
         }
