@@ -4,6 +4,8 @@
 #   asks for links to America/Sao_Paulo.
 # - The receipt printer: a CUPS-PDF queue named PDF (PDFs land in ~/PDF).
 # - A display: Xvfb on :99 when there is none.
+# - Sound: with no sound card, ALSA's default device becomes a null sink for the late-order
+#   alert's sound (Mono's failing ALSA calls otherwise upset the program's open connections).
 # - MONO_IOMAP=all, so that paths such as Html\pedido.html resolve.
 export TZDIR="${TMPDIR:-/tmp}/localsyvinex-tz"
 mkdir -p "$TZDIR"
@@ -21,6 +23,10 @@ if [ -z "${DISPLAY:-}" ]; then
     Xvfb :99 -screen 0 1280x1024x24 >/dev/null 2>&1 &
     sleep 2
   fi
+fi
+
+if ! grep -qs '^ *[0-9]' /proc/asound/cards && [ ! -e "$HOME/.asoundrc" ]; then
+  printf 'pcm.!default {\n  type null\n}\n' > "$HOME/.asoundrc"
 fi
 
 export MONO_IOMAP=all

@@ -3,6 +3,7 @@ using EntitiesViewModel.Entities;
 using LocalSyviNex.PushAlert;
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
@@ -15,6 +16,8 @@ namespace LocalSyviNex.Programa
     /// </summary>
     public class frmPrincipal : Form
     {
+        private IContainer components;
+
         private readonly HashSet<Guid> _alertasExibidos = new HashSet<Guid>();
 
         private Panel pnlTop;
@@ -76,12 +79,22 @@ namespace LocalSyviNex.Programa
             this.VerificarPedidosEmAtraso();
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && components != null)
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
         private void InitializeComponent()
         {
             this.pnlTop = new Panel();
             this.btnProdutos = new Button();
             this.dgvPedidos = new DataGridView();
-            this.timerPedidos = new Timer();
+            this.components = new Container();
+            this.timerPedidos = new Timer(this.components);
             this.pnlTop.BackColor = Color.Gainsboro;
             this.pnlTop.Controls.Add(this.btnProdutos);
             this.pnlTop.Dock = DockStyle.Top;
