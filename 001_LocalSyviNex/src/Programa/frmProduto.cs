@@ -170,9 +170,9 @@ namespace LocalSyviNex.Programa
             {
                 base.Controls.Add(new Label { Text = campo.rotulo, Location = new Point(12, top + 3), AutoSize = true });
                 campo.controle.Location = new Point(140, top);
-                campo.controle.Size = new Size(380, campo.controle == this.pnlDias ? 30 : 24);
+                campo.controle.Size = new Size(380, campo.controle == this.pnlDias ? 48 : 24);
                 base.Controls.Add(campo.controle);
-                top += campo.controle == this.pnlDias ? 36 : 30;
+                top += campo.controle == this.pnlDias ? 54 : 30;
             }
             this.btnSalvar.BackColor = Color.ForestGreen;
             this.btnSalvar.FlatStyle = FlatStyle.Flat;
