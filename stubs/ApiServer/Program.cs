@@ -6,7 +6,7 @@
 // Start: dotnet run --project stubs/ApiServer -- --urls http://127.0.0.1:5080
 using System.Text.Json.Nodes;
 
-var app = WebApplication.Create(args);
+var app = WebApplication.CreateBuilder(new WebApplicationOptions { Args = args, ContentRootPath = AppContext.BaseDirectory }).Build();
 var dados = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.json")))!.AsObject();
 var tokens = new HashSet<string>();
 var trava = new SemaphoreSlim(1);
