@@ -7,6 +7,9 @@
 # - Sound: with no sound card, ALSA's default device becomes a null sink for the late-order
 #   alert's sound (Mono's failing ALSA calls otherwise upset the program's open connections).
 # - MONO_IOMAP=all, so that paths such as Html\pedido.html resolve.
+# - LANG=pt_BR.UTF-8: Mono takes the shop's culture (pt-BR) from it, for amounts, dates and
+#   parsed numbers; the C library's pt_BR.UTF-8 locale is generated so that the console's
+#   encoding is UTF-8.
 export TZDIR="${TMPDIR:-/tmp}/localsyvinex-tz"
 mkdir -p "$TZDIR"
 ln -sfn /usr/share/zoneinfo/America/Sao_Paulo "$TZDIR/E. South America Standard Time"
@@ -30,3 +33,5 @@ if ! grep -qs '^ *[0-9]' /proc/asound/cards && [ ! -e "$HOME/.asoundrc" ]; then
 fi
 
 export MONO_IOMAP=all
+export LANG=pt_BR.UTF-8
+locale -a 2>/dev/null | grep -qix pt_BR.utf8 || localedef -i pt_BR -f UTF-8 pt_BR.UTF-8 2>/dev/null || true

@@ -31,7 +31,7 @@ namespace Tests
             Assert.StartsWith("CANTINA", texto);
             Assert.Contains("Refrigerante 2L", texto);
             Assert.Contains("TOTAL DO PEDIDO:", texto);
-            Assert.Contains("73.00", texto.Replace(',', '.'));
+            Assert.Contains("73,00", texto);
             Assert.Contains("RUA: Rua A", texto);
             Assert.Equal(detalhesDoItem, texto.Contains("#RETIRADOS"));
             Assert.Equal(0, texto.IndexOf(new string('-', colunas)) % colunas);
@@ -98,7 +98,7 @@ namespace Tests
 
             Assert.Contains("\nDESCONTO: ", cupom.DescricaoPagamento);
             Assert.Contains("\nTROCO P/: ", cupom.DescricaoPagamento);
-            Assert.EndsWith("\nPAGAR COM: DINHEIRO\nTOTAL DO PEDIDO: " + 73m.ToString("C"), cupom.DescricaoPagamento);
+            Assert.EndsWith("\nPAGAR COM: DINHEIRO\nTOTAL DO PEDIDO: R$ 73,00", cupom.DescricaoPagamento);
             Assert.Equal(cupom.PagamentoItemDescrever.Select(p => p.Descricao + p.ValorMonetario), cupom.DescricaoPagamento.Split('\n'));
             Assert.DoesNotContain("DESCONTO", cupomRetirada.DescricaoPagamento);
             Assert.DoesNotContain("TROCO", cupomRetirada.DescricaoPagamento);

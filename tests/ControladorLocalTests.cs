@@ -159,10 +159,10 @@ namespace Tests
             Config colunas = new Config { IdProduto = "0", CodigoBarras = "1", Nome = "2", Valor = "3" };
             ControladorProduto.EnviarProdutosParaWeb(new List<ProdutoCSVModel>
             {
-                new ProdutoCSVModel(new[] { "", "7890000000201", "refrigerante 2 litros", "11" }, colunas),
+                new ProdutoCSVModel(new[] { "", "7890000000201", "refrigerante 2 litros", "11,50" }, colunas),
                 new ProdutoCSVModel(new[] { "301", "", "lasanha", "33" }, colunas)
             });
-            Esperar(() => ControladorProduto.ListarProdutosAPI(1).Result.Count(p => p.Valor == 11m && p.Nome == "REFRIGERANTE 2 LITROS" || p.Valor == 33m && p.Nome == "LASANHA") == 2);
+            Esperar(() => ControladorProduto.ListarProdutosAPI(1).Result.Count(p => p.Valor == 11.50m && p.Nome == "REFRIGERANTE 2 LITROS" || p.Valor == 33m && p.Nome == "LASANHA") == 2);
         }
 
         [Fact]

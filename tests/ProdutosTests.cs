@@ -43,7 +43,7 @@ namespace Tests
                     {
                         Assert.Equal("Grande", Controle<TextBox>(produto, "txtNome").Text);
                         Assert.Equal(2, Controle<ComboBox>(produto, "cboClassificador").SelectedValue);
-                        Controle<TextBox>(produto, "txtValor").Text = "55.90";
+                        Controle<TextBox>(produto, "txtValor").Text = "55,90";
                         Clicar(produto, "btnSalvar");
                         produto.Close();
                     },

@@ -4,12 +4,14 @@
 // sign-in stand-in: it gives a token for the seeded owner's credentials only, and every other
 // route answers 401 to a request that does not carry a token it gave.
 // Start: dotnet run --project stubs/ApiServer -- --urls http://127.0.0.1:5080
+using System.Globalization;
 using System.Text.Json.Nodes;
 
 var app = WebApplication.CreateBuilder(new WebApplicationOptions { Args = args, ContentRootPath = AppContext.BaseDirectory }).Build();
 var dados = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.json")))!.AsObject();
 var tokens = new HashSet<string>();
 var trava = new SemaphoreSlim(1);
+var ptBR = CultureInfo.GetCultureInfo("pt-BR");
 
 JsonArray Lista(string nome) => dados[nome]!.AsArray();
 int Int(JsonNode? n, string campo) => n?[campo]?.GetValue<int>() ?? 0;
@@ -92,8 +94,9 @@ api.MapGet("/ControleDeAcesso/Logar", (string usuario, string senha) =>
 api.MapGet("/Empresa/BuscarEmpresa", (int codProprietario) => Onde("Empresas", "CodProprietario", codProprietario));
 
 api.MapGet("/Pedido/BuscarPedidosDoDiaAtual", (int idEmpresa) => PedidosDeHoje(idEmpresa).ToList());
-api.MapGet("/Pedido/BuscarPedidosFiltro", (int idEmpresa, DateTime inicio, DateTime fim, string? filtro) =>
-    PedidosDaEmpresa(idEmpresa).Where(p => Data(p, "DataPedido") >= inicio && Data(p, "DataPedido") <= fim
+// The client sends inicio and fim as DateTime.ToString() in its culture, pt-BR (dd/MM/yyyy HH:mm:ss).
+api.MapGet("/Pedido/BuscarPedidosFiltro", (int idEmpresa, string inicio, string fim, string? filtro) =>
+    PedidosDaEmpresa(idEmpresa).Where(p => Data(p, "DataPedido") >= DateTime.Parse(inicio, ptBR) && Data(p, "DataPedido") <= DateTime.Parse(fim, ptBR)
         && (string.IsNullOrEmpty(filtro) || Int(p, "IdPedido").ToString() == filtro
             || (Str(p, "NomeCliente") ?? "").Contains(filtro, StringComparison.OrdinalIgnoreCase))).ToList());
 api.MapGet("/Pedido/BuscarPedidoPorId", (int idPedido, int idEmpresa) =>
@@ -184,7 +187,6 @@ api.MapGet("/Produto/ListarProdutosDaEmpresa", (int idEmpresa) =>
     }).ToList());
 api.MapPost("/Produto/Atualizar", (JsonObject recebido) =>
     Primeiro("Produtos", "IdProduto", Int(recebido, "IdProduto")) is JsonNode produto ? Json(Gravar("Produtos", "IdProduto", recebido)) : Results.NotFound());
-api.MapPost("/ProdutoV1/Cadastrar", (JsonObject recebido) => Json(Gravar("Produtos", "IdProduto", recebido)));
 // One spreadsheet row: the product with that id, else the one with that bar code.
 api.MapPost("/Produto/AtualizarProdutoCodBarra", (JsonObject linha) =>
 {
