@@ -96,9 +96,12 @@ api.MapGet("/Empresa/BuscarEmpresa", (int codProprietario) => Onde("Empresas", "
 api.MapGet("/Pedido/BuscarPedidosDoDiaAtual", (int idEmpresa) => PedidosDeHoje(idEmpresa).ToList());
 // The client sends inicio and fim as DateTime.ToString() in its culture, pt-BR (dd/MM/yyyy HH:mm:ss).
 api.MapGet("/Pedido/BuscarPedidosFiltro", (int idEmpresa, string inicio, string fim, string? filtro) =>
-    PedidosDaEmpresa(idEmpresa).Where(p => Data(p, "DataPedido") >= DateTime.Parse(inicio, ptBR) && Data(p, "DataPedido") <= DateTime.Parse(fim, ptBR)
+{
+    DateTime de = DateTime.Parse(inicio, ptBR), ate = DateTime.Parse(fim, ptBR);
+    return PedidosDaEmpresa(idEmpresa).Where(p => Data(p, "DataPedido") >= de && Data(p, "DataPedido") <= ate
         && (string.IsNullOrEmpty(filtro) || Int(p, "IdPedido").ToString() == filtro
-            || (Str(p, "NomeCliente") ?? "").Contains(filtro, StringComparison.OrdinalIgnoreCase))).ToList());
+            || (Str(p, "NomeCliente") ?? "").Contains(filtro, StringComparison.OrdinalIgnoreCase))).ToList();
+});
 api.MapGet("/Pedido/BuscarPedidoPorId", (int idPedido, int idEmpresa) =>
     Json(PedidosDaEmpresa(idEmpresa).FirstOrDefault(p => Int(p, "IdPedido") == idPedido)));
 api.MapGet("/Pedido/BuscarPedidoEmpresaDelivery", (int idEmpresa, int idStatus) =>
