@@ -52,6 +52,19 @@ namespace Tests
                 Assert.Equal("Produto salvo com sucesso!", mensagens[1]);
                 Assert.Equal(55.90m, Linhas(lista).Single(p => p.IdProduto == 101).Valor);
                 Assert.Equal("Pizza - Grande", Linhas(lista).Single(p => p.IdProduto == 101).NomePaiFilho);
+
+                var pai = Dialogos(() => AbrirLinha(Controle<DataGridView>(lista, "dgvProdutos"), Linhas(lista).FindIndex(p => p.IdProduto == 100)),
+                    produto =>
+                    {
+                        Controle<TextBox>(produto, "txtValor").Text = "12,75";
+                        Clicar(produto, "btnSalvar");
+                        produto.Close();
+                    },
+                    Responder(DialogResult.OK));
+
+                Assert.Equal("Produto salvo com sucesso!", pai[1]);
+                Assert.Equal(12.75m, Linhas(lista).Single(p => p.IdProduto == 100).Valor);
+                Assert.Equal(new[] { "Pizza", "Pizza - Grande", "Pizza - Média" }, Linhas(lista).Take(3).Select(p => p.NomePaiFilho));
             });
         }
 

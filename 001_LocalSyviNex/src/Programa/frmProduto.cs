@@ -115,6 +115,11 @@ namespace LocalSyviNex.Programa
             }
             this.Produto.CodCaracteristica = (int?)this.cboRegra.SelectedValue;
             this.Produto.IdClassificadorProduto = (int?)this.cboClassificador.SelectedValue;
+            // The list set each child's Pai to this product; cleared so that the JSON has no loop.
+            foreach (Produto filho in this.Produto.ProdutoFilhos ?? Enumerable.Empty<Produto>())
+            {
+                filho.Pai = null;
+            }
             return this._presenter.SalvarProduto();
         }
 
