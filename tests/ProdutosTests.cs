@@ -2,6 +2,7 @@ using ControladorLocal.GradeProduto;
 using ControladorLocal.Produto;
 using EntitiesViewModel.Entities;
 using LocalSyviNex.Programa;
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -36,31 +37,29 @@ namespace Tests
                 lista.Show();
                 Assert.Equal(new long[] { 100, 101, 102, 201, 301 }, Linhas(lista).Select(p => p.IdProduto));
                 Assert.Equal(new[] { "Pizza", "Pizza - Grande", "Pizza - Média" }, Linhas(lista).Take(3).Select(p => p.NomePaiFilho));
-                int grande = Linhas(lista).FindIndex(p => p.IdProduto == 101);
+                // Opens the product of that id from the list, checks the form, types the value and saves.
+                List<string> Salvar(long id, string valor, Action<Form> conferir) =>
+                    Dialogos(() => AbrirLinha(Controle<DataGridView>(lista, "dgvProdutos"), Linhas(lista).FindIndex(p => p.IdProduto == id)),
+                        produto =>
+                        {
+                            conferir(produto);
+                            Controle<TextBox>(produto, "txtValor").Text = valor;
+                            Clicar(produto, "btnSalvar");
+                            produto.Close();
+                        },
+                        Responder(DialogResult.OK));
 
-                var mensagens = Dialogos(() => AbrirLinha(Controle<DataGridView>(lista, "dgvProdutos"), grande),
-                    produto =>
-                    {
-                        Assert.Equal("Grande", Controle<TextBox>(produto, "txtNome").Text);
-                        Assert.Equal(2, Controle<ComboBox>(produto, "cboClassificador").SelectedValue);
-                        Controle<TextBox>(produto, "txtValor").Text = "55,90";
-                        Clicar(produto, "btnSalvar");
-                        produto.Close();
-                    },
-                    Responder(DialogResult.OK));
+                var mensagens = Salvar(101, "55,90", produto =>
+                {
+                    Assert.Equal("Grande", Controle<TextBox>(produto, "txtNome").Text);
+                    Assert.Equal(2, Controle<ComboBox>(produto, "cboClassificador").SelectedValue);
+                });
 
                 Assert.Equal("Produto salvo com sucesso!", mensagens[1]);
                 Assert.Equal(55.90m, Linhas(lista).Single(p => p.IdProduto == 101).Valor);
                 Assert.Equal("Pizza - Grande", Linhas(lista).Single(p => p.IdProduto == 101).NomePaiFilho);
 
-                var pai = Dialogos(() => AbrirLinha(Controle<DataGridView>(lista, "dgvProdutos"), Linhas(lista).FindIndex(p => p.IdProduto == 100)),
-                    produto =>
-                    {
-                        Controle<TextBox>(produto, "txtValor").Text = "12,75";
-                        Clicar(produto, "btnSalvar");
-                        produto.Close();
-                    },
-                    Responder(DialogResult.OK));
+                var pai = Salvar(100, "12,75", produto => { });
 
                 Assert.Equal("Produto salvo com sucesso!", pai[1]);
                 Assert.Equal(12.75m, Linhas(lista).Single(p => p.IdProduto == 100).Valor);
