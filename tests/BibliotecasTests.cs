@@ -7,6 +7,7 @@ using LocalPrint.TextOnly;
 using System;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Tests
@@ -48,6 +49,53 @@ namespace Tests
             Assert.Contains("CLIENTE: ANA SOUZA", texto);
             Assert.DoesNotContain("TOTAL DO PEDIDO", texto);
             Assert.DoesNotContain("52", texto);
+        }
+
+        [Fact]
+        public void Marcador_dos_adicionais_vira_o_titulo_em_cada_layout_mesmo_sem_retirados()
+        {
+            PedidoViewModel pedido = Apoio.Pedido();
+            pedido.ItensPedidoViewModel[0].ListIngredientesAdicionais = "@@Bacon<br>@@Ovo";
+            pedido.ItensPedidoViewModel[0].ListIngredientesRetirados = null;
+
+            var textos = new[]
+            {
+                new TextOnly(12).ObterStringParaImpressao(pedido, Config(12), TextOnly.ModeloDeImpressao.COZINHA),
+                new TextOnly(13).ObterStringParaImpressao(pedido, Config(13), TextOnly.ModeloDeImpressao.COZINHA),
+                new TextOnly(18).ObterStringParaImpressao(pedido, Config(18), TextOnly.ModeloDeImpressao.BALCAO),
+                new TextOnly(21).ObterStringParaImpressao(pedido, Config(21), TextOnly.ModeloDeImpressao.BALCAO)
+            }.Concat(new[] { false, true }.SelectMany(desagrupar => new[]
+            {
+                new TextOnly(40).FormatarModeloCozinhaLinhaLinha(pedido, Config(19), desagrupar),
+                new TextOnly(40).FormatarModeloBalcaoLinhaLinha(pedido, Config(19), desagrupar)
+            }).Select(linhas => string.Join("\n", linhas.Select(l => l.Texto))));
+
+            Assert.All(textos, texto =>
+            {
+                Assert.Contains("#ADICIONAL: Bacon", texto);
+                Assert.Contains("#ADICIONAL: Ovo", texto);
+                Assert.DoesNotContain("@@", texto);
+            });
+        }
+
+        [Fact]
+        public void Pedido_sem_cliente_nem_dispositivo_e_previsao_longa_impressa_uma_vez()
+        {
+            PedidoViewModel pedido = Apoio.Pedido();
+            pedido.NomeCliente = null;
+            pedido.InfoDispositivo = null;
+            pedido.DataAgendamentoPedido = new DateTime(2026, 12, 15);
+            pedido.HoraAgendamentoPedido = "19:00 e 19:30";
+
+            foreach (int modelo in new[] { 12, 18, 21 })
+            {
+                string balcao = new TextOnly(modelo).ObterStringParaImpressao(pedido, Config(modelo), TextOnly.ModeloDeImpressao.BALCAO);
+                Assert.Contains("CLIENTE:", balcao);
+            }
+            string cozinha = new TextOnly(13).ObterStringParaImpressao(pedido, Config(13), TextOnly.ModeloDeImpressao.COZINHA);
+            Assert.Single(Regex.Matches(cozinha, "19:30"));
+            Assert.Equal(0, cozinha.Length % 32);
+            Assert.Equal("\nCPF/CNPJ: 123.456.789-00", UtilPrint.ConvertPedidoPrintCupomViewModel(pedido, new ConfigSistemaLocalViewModel(), true).NomeCliente);
         }
 
         [Fact]
@@ -139,7 +187,7 @@ namespace Tests
             Assert.Equal(0m, ControladorProduto.CalcularValorProduto(produto, 50m, EnumTipoCalculo.REAL, EnumRegraMatematica.SUBTRACAO));
             Assert.Equal(44m, ControladorProduto.CalcularValorProduto(produto, 10m, EnumTipoCalculo.PERCENTUAL, EnumRegraMatematica.SOMA));
             Assert.Equal(30m, ControladorProduto.CalcularValorProduto(produto, 25m, EnumTipoCalculo.PERCENTUAL, EnumRegraMatematica.SUBTRACAO));
-            Assert.Equal(0m, ControladorProduto.CalcularValorProduto(produto, 0m, EnumTipoCalculo.REAL, EnumRegraMatematica.SOMA));
+            Assert.Equal(40m, ControladorProduto.CalcularValorProduto(produto, 0m, EnumTipoCalculo.REAL, EnumRegraMatematica.SOMA));
         }
 
         [Fact]

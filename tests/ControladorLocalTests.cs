@@ -116,13 +116,13 @@ namespace Tests
             Assert.Equal("Pedido 1003 atrasado", atrasado.Titulo);
             Assert.Equal("Entregue e concluído", ControladorStatusPedido.BuscarStatusPedidos().Single(s => s.IdStatusPedido == 4).Descricao);
 
-            ControladorStatusPedido.AlterarStatusPedidos(1006, 12, "voltou para retirada", 1);
-            Esperar(() => ControladorPedido.BuscarPedidoPorId(1006, 1).IdStatusPedido == 12);
+            ControladorStatusPedido.AlterarStatusPedidos(1006, 12, "voltou para retirada", 1).Wait();
             PedidoViewModel pedido = ControladorPedido.BuscarPedidoPorId(1006, 1);
             Assert.Equal("Pronto para Retirada", pedido.NomeStatusPedido);
             Assert.Equal("voltou para retirada", pedido.ObsLogPedido);
-            ControladorStatusPedido.AlterarStatusPedidos(1006, 4, null, 1);
-            Esperar(() => ControladorPedido.BuscarPedidoPorId(1006, 1).IdStatusPedido == 4);
+            ControladorStatusPedido.AlterarStatusPedidos(1006, 4, null, 1).Wait();
+            Assert.Equal(4, ControladorPedido.BuscarPedidoPorId(1006, 1).IdStatusPedido);
+            Assert.ThrowsAny<Exception>(() => ControladorStatusPedido.AlterarStatusPedidos(9999, 4, null, 1).Wait());
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using ControladorLocal.GradeProduto;
 using ControladorLocal.Produto;
 using EntitiesViewModel.Entities;
+using LocalSyviNex.Presenter;
 using LocalSyviNex.Programa;
 using System;
 using System.Collections.Generic;
@@ -68,7 +69,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Produto_sem_nome_ou_com_valor_negativo_e_recusado()
+        public void Produto_sem_nome_ou_com_valor_negativo_e_recusado_e_o_valido_salvo()
         {
             Tela(() =>
             {
@@ -82,9 +83,14 @@ namespace Tests
                 Controle<TextBox>(produto, "txtNome").Text = "Lasanha";
                 Controle<TextBox>(produto, "txtValor").Text = "-1";
                 var negativo = Dialogos(() => Clicar(produto, "btnSalvar"), Responder(DialogResult.OK));
+                Controle<TextBox>(produto, "txtValor").Text = "33";
+                bool salvo = false;
+                var valido = Dialogos(() => salvo = produto.Save(), Responder(DialogResult.OK));
 
                 Assert.Equal("Informe o nome do produto.", semNome.Single());
                 Assert.Equal("Informe um valor maior ou igual a zero.", negativo.Single());
+                Assert.Equal("Produto salvo com sucesso!", valido.Single());
+                Assert.True(salvo);
                 Assert.NotEqual(-1m, ControladorProduto.ListarProdutosAPI(1).Result.Single(p => p.IdProduto == 301).Valor);
             });
         }
@@ -116,6 +122,8 @@ namespace Tests
 
                 Assert.Equal("Ingrediente salvo com sucesso!", mensagens[1]);
                 IList<GradeProduto> naTela = ((LocalSyviNex.Interfaces.IListGradeProduto)grades).ListGradeProdutos;
+                // With every ingredient removed there is no grid to match: nothing changes.
+                new PresenterListGradeProduto(grades).AtualizarIngredientesIdenticosNasGradesProduto(new List<GradeIngrediente>());
                 Assert.Same(naTela[0].Ingredientes, naTela[2].Ingredientes);
                 IList<GradeProduto> naApi = ControladorGradeProduto.ListarGradeProdutosAPI(grande).Result;
                 Assert.Equal("Borda recheada", naApi[1].Nome);

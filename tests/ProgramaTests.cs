@@ -260,7 +260,9 @@ namespace Tests
                 // The seeded text configs (counter and kitchen), the line model, two copies of the
                 // report model and the kitchen report; the config whose printer is missing, last,
                 // ends in the screen's own error path.
-                Tela(() => Clicar(Abrir(1004), "btn_imprimir_direta"));
+                string erro = null;
+                Tela(() => erro = Dialogos(() => Clicar(Abrir(1004), "btn_imprimir_direta"), Responder(DialogResult.OK)).Single());
+                Assert.StartsWith("Erro ao imprimir: ", erro);
                 EsperarImpressos(antes + 6);
             }
             finally
@@ -304,6 +306,14 @@ namespace Tests
                 Assert.Equal(new[] { "O pedido ainda não foi aprovado. Deseja aprovar agora?", "Deseja imprimir o pedido agora?", "O pedido ainda não foi impresso. Deseja imprimir agora?" }, perguntas);
                 Assert.Equal(2, NaApi(1009).IdStatusPedido);
                 Dialogos(() => Abrir(1009).Close());
+
+                // An order that cannot be loaded, from the list or from an alert, is announced,
+                // and its window still closes.
+                frmDetalhePedido daLista = null, doAlerta = null;
+                Assert.Equal("Não foi possível carregar o pedido.", Dialogos(() => daLista = Abrir(9999), Responder(DialogResult.OK)).Single());
+                Assert.Equal("Não foi possível carregar o pedido.", Dialogos(() => (doAlerta = new frmDetalhePedido(9999)).Show(), Responder(DialogResult.OK)).Single());
+                daLista.Close();
+                doAlerta.Close();
             });
         }
     }

@@ -25,13 +25,12 @@ namespace ControladorLocal
                     config.AtivadoPeloSistemaLocalApp = true;
                     config.DataCheckAtivo = Util.HoraAtualBrasilia();
 
-                    Policy
+                    // grava log
+                    if (Policy
                         .HandleResult<HttpResponseMessage>(message => !message.IsSuccessStatusCode)
                         .WaitAndRetry(10, i => TimeSpan.FromMilliseconds(300))
-                        .Execute(() => _HttpClient.PostAsJsonAsync("api/AtivacaoDelivery/Alterar", config).Result);
-
-                    // grava log
-                    LogSistema.ControladorLogSistema.SalvarLog(nomeEmpresa, config.DataCheckAtivo, "ABERTO: sistema local");
+                        .Execute(() => _HttpClient.PostAsJsonAsync("api/AtivacaoDelivery/Alterar", config).Result).IsSuccessStatusCode)
+                        LogSistema.ControladorLogSistema.SalvarLog(nomeEmpresa, config.DataCheckAtivo, "ABERTO: sistema local");
                 }
             }
             catch (Exception)
@@ -55,13 +54,12 @@ namespace ControladorLocal
                 {
                     config.AtivadoPeloSistemaLocalApp = false;
 
-                    Policy
+                    // grava log
+                    if (Policy
                         .HandleResult<HttpResponseMessage>(message => !message.IsSuccessStatusCode)
                         .WaitAndRetry(10, i => TimeSpan.FromMilliseconds(300))
-                        .Execute(() => _HttpClient.PostAsJsonAsync("api/AtivacaoDelivery/Alterar", config).Result);
-
-                    // grava log
-                    LogSistema.ControladorLogSistema.SalvarLog(nomeEmpresa, config.DataCheckAtivo, "FECHADO: sistema local");
+                        .Execute(() => _HttpClient.PostAsJsonAsync("api/AtivacaoDelivery/Alterar", config).Result).IsSuccessStatusCode)
+                        LogSistema.ControladorLogSistema.SalvarLog(nomeEmpresa, Util.HoraAtualBrasilia(), "FECHADO: sistema local");
                 }
             }
             catch (Exception)

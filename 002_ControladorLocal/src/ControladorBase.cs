@@ -6,11 +6,14 @@ using ControladorLocal;
 
 public abstract class ControladorBase
 {
+    // One handler for every client, so that all calls share its pooled connections.
+    private static readonly HttpClientHandler _Handler = new HttpClientHandler();
+
     public static HttpClient _HttpClient
     {
         get
         {
-            HttpClient httpClient = new HttpClient();
+            HttpClient httpClient = new HttpClient(_Handler, false);
 
             if (_TimeOut > 0)
             {

@@ -3,6 +3,7 @@ using EntitiesViewModel.Entities;
 using Polly;
 using RestSharp;
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Net.Http;
 
@@ -20,7 +21,7 @@ namespace ControladorLocal
                 request.AddParameter("username", Username);
                 request.AddParameter("password", Password);
 
-                string _token = client.Execute<TokenViewModel>(request).Data.access_token;
+                string _token = client.Execute<TokenViewModel>(request).Data?.access_token;
 
                 if (!string.IsNullOrEmpty(_token))
                 {
@@ -35,7 +36,7 @@ namespace ControladorLocal
                     return Policy
                         .HandleResult<HttpResponseMessage>(message => !message.IsSuccessStatusCode)
                         .WaitAndRetry(15, i => TimeSpan.FromMilliseconds(300))
-                        .Execute(() => _HttpClient.GetAsync($"api/ControleDeAcesso/Logar?usuario={Uri.EscapeDataString(Username)}&senha={Uri.EscapeDataString(Password)}&versao={Uri.EscapeDataString(versaoAtual ?? "")}").Result)
+                        .Execute(() => _HttpClient.PostAsync("api/ControleDeAcesso/Logar", new FormUrlEncodedContent(new Dictionary<string, string> { ["usuario"] = Username, ["senha"] = Password, ["versao"] = versaoAtual ?? "" })).Result)
                         .Content.ReadAsAsync<ProprietarioViewModel>().Result;
                 }
             }

@@ -149,6 +149,7 @@ namespace LocalPrint
 
       //// Draw the report content
       ev.Graphics.DrawImage(pageImage, adjustedRect);
+      pageImage.Dispose();
 
       //// Prepare for the next page. Make sure we haven't hit the end.
       this.m_currentPageIndex++;

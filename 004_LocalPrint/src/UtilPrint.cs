@@ -39,8 +39,7 @@ namespace LocalPrint
       }
 
       printCupomViewModel.Linhas = newLinha;
-      // NomeCliente is not null-checked, unlike the address fields below.
-      printCupomViewModel.NomeCliente = pedido.NomeCliente.ToUpper();
+      printCupomViewModel.NomeCliente = pedido.NomeCliente?.ToUpper();
       if (!string.IsNullOrEmpty(pedido.Cpfcnpj))
       {
         printCupomViewModel.NomeCliente += "\nCPF/CNPJ: " + pedido.Cpfcnpj;

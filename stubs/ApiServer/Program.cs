@@ -89,8 +89,11 @@ app.MapPost("/api/security/token", async (HttpRequest req) =>
 });
 
 var api = app.MapGroup("/api");
-api.MapGet("/ControleDeAcesso/Logar", (string usuario, string senha) =>
-    Json(Lista("Proprietarios").FirstOrDefault(p => Str(p, "Email") == usuario && Str(p, "Password") == senha)));
+api.MapPost("/ControleDeAcesso/Logar", async (HttpRequest req) =>
+{
+    var form = await req.ReadFormAsync();
+    return Json(Lista("Proprietarios").FirstOrDefault(p => Str(p, "Email") == form["usuario"] && Str(p, "Password") == form["senha"]));
+});
 api.MapGet("/Empresa/BuscarEmpresa", (int codProprietario) => Onde("Empresas", "CodProprietario", codProprietario));
 
 api.MapGet("/Pedido/BuscarPedidosDoDiaAtual", (int idEmpresa) => PedidosDeHoje(idEmpresa).ToList());

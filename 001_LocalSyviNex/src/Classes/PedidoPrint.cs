@@ -236,7 +236,7 @@ namespace LocalSyviNex.Classes
             if (pedido.RetirarPedido)
             {
                 ListTextoImprimir.Add(separador);
-                ListTextoImprimir.Add("NOME: " + pedido.NomeCliente.ToUpper());
+                ListTextoImprimir.Add("NOME: " + pedido.NomeCliente?.ToUpper());
                 ListTextoImprimir.Add("TEL: " + pedido.Telefone);
                 ListTextoImprimir.Add("-----CLIENTE VAI RETIRAR O PEDIDO--------");
                 ListTextoImprimir.Add("--------------NÃO ENTREGAR---------------");
@@ -245,7 +245,7 @@ namespace LocalSyviNex.Classes
             {
                 //DADOS DA ENTREGA
                 ListTextoImprimir.Add("---------ENDEREÇO DE ENTREGA-------------");
-                ListTextoImprimir.Add("NOME: " + pedido.NomeCliente.ToUpper());
+                ListTextoImprimir.Add("NOME: " + pedido.NomeCliente?.ToUpper());
                 // Each address line is wrapped separately, so a long street never spills into the
                 // number or district line.
                 foreach (string txt in Calcular("RUA: " + pedido.Rua, 41, ' ', "", ""))
@@ -333,7 +333,7 @@ namespace LocalSyviNex.Classes
             if (pedido.RetirarPedido)
             {
                 ListTextoImprimir.Add(separador);
-                ListTextoImprimir.Add("NOME: " + pedido.NomeCliente.ToUpper());
+                ListTextoImprimir.Add("NOME: " + pedido.NomeCliente?.ToUpper());
                 ListTextoImprimir.Add("TEL: " + pedido.Telefone);
                 ListTextoImprimir.Add("-----CLIENTE VAI RETIRAR O PEDIDO--------");
                 ListTextoImprimir.Add("--------------NÃO ENTREGAR---------------");
@@ -342,7 +342,7 @@ namespace LocalSyviNex.Classes
             {
                 //DADOS DA ENTREGA
                 ListTextoImprimir.Add("---------ENDEREÇO DE ENTREGA-------------");
-                ListTextoImprimir.Add("NOME: " + pedido.NomeCliente.ToUpper());
+                ListTextoImprimir.Add("NOME: " + pedido.NomeCliente?.ToUpper());
                 foreach (string txt in Calcular("RUA: " + pedido.Rua, 41, ' ', "", ""))
                 {
                     ListTextoImprimir.Add(txt.ToUpper());
@@ -639,7 +639,7 @@ namespace LocalSyviNex.Classes
             if (pedido.RetirarPedido)
             {
                 ListTextoImprimir.Add(separador);
-                ListTextoImprimir.Add("NOME: " + pedido.NomeCliente.ToUpper());
+                ListTextoImprimir.Add("NOME: " + pedido.NomeCliente?.ToUpper());
                 ListTextoImprimir.Add("TEL: " + pedido.Telefone);
                 ListTextoImprimir.Add("-----CLIENTE VAI RETIRAR O PEDIDO--------");
                 ListTextoImprimir.Add("--------------NÃO ENTREGAR---------------");
@@ -648,7 +648,7 @@ namespace LocalSyviNex.Classes
             {
                 //DADOS DA ENTREGA
                 ListTextoImprimir.Add("---------ENDEREÇO DE ENTREGA-------------");
-                ListTextoImprimir.Add("NOME: " + pedido.NomeCliente.ToUpper());
+                ListTextoImprimir.Add("NOME: " + pedido.NomeCliente?.ToUpper());
                 foreach (string txt in Calcular("RUA: " + pedido.Rua, 41, ' ', "", ""))
                 {
                     ListTextoImprimir.Add(txt.ToUpper());
@@ -840,7 +840,7 @@ namespace LocalSyviNex.Classes
             if (pedido.RetirarPedido)
             {
                 ListTextoImprimir.Add(separador);
-                ListTextoImprimir.Add("NOME: " + pedido.NomeCliente.ToUpper());
+                ListTextoImprimir.Add("NOME: " + pedido.NomeCliente?.ToUpper());
                 ListTextoImprimir.Add("TEL: " + pedido.Telefone);
                 ListTextoImprimir.Add("-----CLIENTE VAI RETIRAR O PEDIDO--------");
                 ListTextoImprimir.Add("--------------NÃO ENTREGAR---------------");
@@ -849,7 +849,7 @@ namespace LocalSyviNex.Classes
             {
                 //DADOS DA ENTREGA
                 ListTextoImprimir.Add("---------ENDEREÇO DE ENTREGA-------------");
-                ListTextoImprimir.Add("NOME: " + pedido.NomeCliente.ToUpper());
+                ListTextoImprimir.Add("NOME: " + pedido.NomeCliente?.ToUpper());
                 foreach (string txt in Calcular("RUA: " + pedido.Rua, tLinha, ' ', "", ""))
                 {
                     ListTextoImprimir.Add(txt.ToUpper());
@@ -1003,7 +1003,7 @@ namespace LocalSyviNex.Classes
 
             //DADOS DO CLIENTE
 
-            ListTextoImprimir.Add("CLIENTE: " + pedido.NomeCliente.ToUpper());
+            ListTextoImprimir.Add("CLIENTE: " + pedido.NomeCliente?.ToUpper());
 
 
             ListTextoImprimir.Add(separador);

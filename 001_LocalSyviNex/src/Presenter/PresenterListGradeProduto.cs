@@ -27,10 +27,10 @@ namespace LocalSyviNex.Presenter
         /// </summary>
         public void AtualizarIngredientesIdenticosNasGradesProduto(IList<GradeIngrediente> list)
         {
-            if (list != null)
+            if (list?.Count > 0)
             {
-                // Only the first entry's IdGradeIngrediente picks the targets. A non-null but
-                // empty list makes First throw.
+                // Only the first entry's IdGradeIngrediente picks the targets, so an empty list
+                // changes nothing.
                 var gradeIngrediente = list.First();
 
                 foreach (var item in _view.ListGradeProdutos)

@@ -12,7 +12,7 @@ namespace LocalSyviNex.Presenter
         public PresenterProduto(IProduto view) { _view = view; }
         /// <summary>
         /// Saves only after the view validates its data; success or failure is reported through
-        /// Sucesso or Erro on the view.
+        /// Sucesso or Erro on the view, and returned.
         /// </summary>
         public bool SalvarProduto()
         {
@@ -26,6 +26,7 @@ namespace LocalSyviNex.Presenter
                 if (ControladorLocal.Produto.ControladorProduto.SalvarDados(_view.Produto))
                 {
                     _view.Sucesso();
+                    return true;
                 }
                 else
                 {

@@ -40,7 +40,14 @@ namespace LocalSyviNex.Programa
 
         private void btnConfirmar_Click(object sender, EventArgs e)
         {
-            ControladorStatusPedido.AlterarStatusPedidos(this._idPedido, Convert.ToInt32(this.cboStatusPedido.SelectedValue), this.cboMotivo.Text, Util.Empresa.IdEmpresa);
+            try
+            {
+                ControladorStatusPedido.AlterarStatusPedidos(this._idPedido, Convert.ToInt32(this.cboStatusPedido.SelectedValue), this.cboMotivo.Text, Util.Empresa.IdEmpresa).Wait();
+            }
+            catch (Exception ex)
+            {
+                Util.Informar("Erro ao alterar o status: " + ex.GetBaseException().Message);
+            }
             base.Close();
         }
 

@@ -46,7 +46,7 @@ namespace LocalSyviNex.Programa
         {
             if (keyData == Keys.Escape)
             {
-                base.Dispose();
+                base.Close();
             }
             return base.ProcessCmdKey(ref msg, keyData);
         }
@@ -68,6 +68,7 @@ namespace LocalSyviNex.Programa
             }
             catch (Exception)
             {
+                Util.Informar("Não foi possível carregar o pedido.");
             }
             this.AlterarVisualBtnAprovarPedido();
             this.PopularDadosPedido();
@@ -83,6 +84,7 @@ namespace LocalSyviNex.Programa
             }
             catch (Exception)
             {
+                Util.Informar("Não foi possível carregar o pedido.");
             }
             this.AlterarVisualBtnAprovarPedido();
         }
@@ -99,6 +101,7 @@ namespace LocalSyviNex.Programa
             }
             catch (Exception)
             {
+                Util.Informar("Não foi possível carregar o pedido.");
             }
             this.PopularDadosPedido();
         }
@@ -307,7 +310,10 @@ namespace LocalSyviNex.Programa
         {
             try
             {
-                new frmAlterarStatusPedido(this._pedidoViewModel.IdPedido).ShowDialog();
+                using (frmAlterarStatusPedido frmAlterarStatusPedido = new frmAlterarStatusPedido(this._pedidoViewModel.IdPedido))
+                {
+                    frmAlterarStatusPedido.ShowDialog();
+                }
                 this._pedidoViewModel = ControladorPedido.BuscarPedidoPorId(this._pedidoViewModel.IdPedido, this._pedidoViewModel.IdEmpresa);
                 this.AlterarVisualBtnAprovarPedido();
                 this.PopularDadosPedido();
@@ -319,14 +325,17 @@ namespace LocalSyviNex.Programa
 
         private void btn_imprimir_Click(object sender, EventArgs e)
         {
-            this._pedidoImpresso = true;
             if (this._pedidoViewModel.IdStatusPedido == 1 || this._pedidoViewModel.IdStatusPedido == 5)
             {
                 Util.Informar("Antes de imprimir altere o status do pedido!");
             }
             else
             {
-                new frmPrintPedido(this._pedidoViewModel.IdPedido).ShowDialog();
+                this._pedidoImpresso = true;
+                using (frmPrintPedido frmPrintPedido = new frmPrintPedido(this._pedidoViewModel.IdPedido))
+                {
+                    frmPrintPedido.ShowDialog();
+                }
             }
         }
 
@@ -334,13 +343,13 @@ namespace LocalSyviNex.Programa
         {
             try
             {
-                this._pedidoImpresso = true;
                 if (this._pedidoViewModel.IdStatusPedido == 1 || this._pedidoViewModel.IdStatusPedido == 5)
                 {
                     Util.Informar("Antes de imprimir altere o status do pedido!");
                 }
                 else
                 {
+                    this._pedidoImpresso = true;
                     IEnumerable<ConfigSistemaLocalViewModel> impressoras = ControladorConfigSistemaLocal.BuscarImpressorasAtivas(_pedidoViewModel.IdEmpresa);
                     if (impressoras != null)
                     {
@@ -368,6 +377,7 @@ namespace LocalSyviNex.Programa
             }
             catch (Exception ex)
             {
+                Util.Informar("Erro ao imprimir: " + ex.GetBaseException().Message);
             }
         }
 
@@ -430,7 +440,7 @@ namespace LocalSyviNex.Programa
                 this.Cursor = Cursors.WaitCursor;
                 int idStatus = Convert.ToInt32(this.btnAprovarPedido.Tag);
                 if (idStatus == 0) return;
-                ControladorStatusPedido.AlterarStatusPedidos(this._pedidoViewModel.IdPedido, idStatus, null, Util.Empresa.IdEmpresa);
+                ControladorStatusPedido.AlterarStatusPedidos(this._pedidoViewModel.IdPedido, idStatus, null, Util.Empresa.IdEmpresa).Wait();
                 this._pedidoViewModel = ControladorPedido.BuscarPedidoPorId(this._pedidoViewModel.IdPedido, Util.Empresa.IdEmpresa);
                 if (this._pedidoViewModel != null) this._pedidoViewModel.TotalPedidosRealizados = (long)ControladorPedido.QtdeDePedidosRealizados(this._pedidoViewModel.IdCliente, _pedidoViewModel.IdEmpresa);
                 if (this._pedidoViewModel.IdStatusPedido == 2)
@@ -463,6 +473,7 @@ namespace LocalSyviNex.Programa
             }
             catch (Exception ex)
             {
+                Util.Informar("Erro ao atualizar o pedido: " + ex.GetBaseException().Message);
             }
             finally
             {
@@ -477,6 +488,10 @@ namespace LocalSyviNex.Programa
 
         private void frmDetalhePedido_FormClosing(object sender, FormClosingEventArgs e)
         {
+            if (this._pedidoViewModel == null)
+            {
+                return;
+            }
             if (this._pedidoViewModel.NomeStatusPedido.Contains("Aguardando aprovação") && Util.MensagemConfirmacaoNormal("O pedido ainda não foi aprovado. Deseja aprovar agora?"))
             {
                 this.btnAprovarPedido_Click(null, null);

@@ -110,14 +110,15 @@ namespace LocalSyviNex.PushAlert
                         }
                     }
 
-                    frmDetalhePedido detalhePedido = new frmDetalhePedido(Convert.ToInt32(button.Tag))
+                    using (frmDetalhePedido detalhePedido = new frmDetalhePedido(Convert.ToInt32(button.Tag))
                     {
                         TopMost = true
-                    };
-
-                    // This blocks until the details dialog closes. Only then is this alert closed
-                    // and TopMost restored on the alerts still open.
-                    detalhePedido.ShowDialog();
+                    })
+                    {
+                        // This blocks until the details dialog closes. Only then is this alert
+                        // closed and TopMost restored on the alerts still open.
+                        detalhePedido.ShowDialog();
+                    }
 
                     Close();
 

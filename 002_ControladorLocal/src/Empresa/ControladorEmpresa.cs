@@ -10,12 +10,11 @@ namespace ControladorLocal.Empresa
     {
         public static List<EmpresaViewModel> BuscarEmpresa(int codProprietario)
         {
-            // Exceptions propagate, and the body of the last response is deserialized even when
-            // every attempt failed.
+            // Exceptions propagate, a failed final response too.
             return Policy.HandleResult<HttpResponseMessage>(message => !message.IsSuccessStatusCode)
                 .WaitAndRetry(3, i => TimeSpan.FromMilliseconds(300))
                 .Execute(() => _HttpClient.GetAsync("api/Empresa/BuscarEmpresa?codProprietario=" + codProprietario.ToString()).Result)
-                .Content.ReadAsAsync<List<EmpresaViewModel>>().Result;
+                .EnsureSuccessStatusCode().Content.ReadAsAsync<List<EmpresaViewModel>>().Result;
         }
     }
 }

@@ -41,10 +41,10 @@ namespace ControladorLocal.Pedido
             try
             {
                 // Dates go into the query through DateTime.ToString(), so their text follows the
-                // current culture; filtro is appended without encoding.
+                // current culture; filtro is encoded as a query value.
                 pedidos = Policy.HandleResult<HttpResponseMessage>(message => !message.IsSuccessStatusCode)
                                 .WaitAndRetry(3, i => TimeSpan.FromMilliseconds(300))
-                                .Execute(() => _HttpClient.GetAsync("api/Pedido/BuscarPedidosFiltro?idEmpresa=" + idEmpresa.ToString() + "&inicio=" + inicio.ToString() + "&fim=" + fim.ToString() + "&filtro=" + filtro).Result)
+                                .Execute(() => _HttpClient.GetAsync("api/Pedido/BuscarPedidosFiltro?idEmpresa=" + idEmpresa.ToString() + "&inicio=" + inicio.ToString() + "&fim=" + fim.ToString() + "&filtro=" + Uri.EscapeDataString(filtro ?? "")).Result)
                                 .Content.ReadAsAsync<IEnumerable<PedidoViewModel>>().Result;
             }
             catch (Exception e)
@@ -145,7 +145,7 @@ namespace ControladorLocal.Pedido
                     .HandleResult<HttpResponseMessage>(message => !message.IsSuccessStatusCode)
                     .WaitAndRetry(3, i => TimeSpan.FromMilliseconds(300))
                     .Execute(() => _HttpClient.GetAsync("api/Pedido/QtdeDePedidosRealizados?idCliente=" + idCliente.ToString() + "&idEmpresa=" + idEmpresa.ToString()).Result)
-                    .Content.ReadAsAsync<TipoInteiro>().Result.inteiro;
+                    .EnsureSuccessStatusCode().Content.ReadAsAsync<TipoInteiro>().Result.inteiro;
         }
 
         public static int QtdeDePedidosRealizadosNaSyviNex(int idCliente)
@@ -154,7 +154,7 @@ namespace ControladorLocal.Pedido
                     .HandleResult<HttpResponseMessage>(message => !message.IsSuccessStatusCode)
                     .WaitAndRetry(3, i => TimeSpan.FromMilliseconds(300))
                     .Execute(() => _HttpClient.GetAsync("api/Pedido/QtdeDePedidosRealizadosNaSyviNex?idCliente=" + idCliente.ToString()).Result)
-                    .Content.ReadAsAsync<TipoInteiro>().Result.inteiro;
+                    .EnsureSuccessStatusCode().Content.ReadAsAsync<TipoInteiro>().Result.inteiro;
         }
 
         public static PedidoViewModel BuscarPedidoPorId(int idPedido, int idEmpresa)
@@ -164,19 +164,20 @@ namespace ControladorLocal.Pedido
                                 .WaitAndRetry(5, i => TimeSpan.FromMilliseconds(300))
                                 .Execute(() => _HttpClient.GetAsync("api/Pedido/BuscarPedidoPorId?idPedido=" + idPedido.ToString() + "&idEmpresa=" + idEmpresa.ToString()).Result);
             // _TimeOut is set only after the request has finished, so it does not affect this
-            // call.
+            // call. A failed final response gives null.
             _TimeOut = 5;
-            return response.Content.ReadAsAsync<PedidoViewModel>().Result;
+            return response.IsSuccessStatusCode ? response.Content.ReadAsAsync<PedidoViewModel>().Result : null;
         }
 
         public static int BuscarPedidosDoDiaAtualPendentes(int idEmpresa)
         {
-            // Exceptions propagate; the count comes from the inteiro field of the response body.
+            // Exceptions propagate, a failed final response too; the count comes from the inteiro
+            // field of the response body.
             return Policy
                     .HandleResult<HttpResponseMessage>(message => !message.IsSuccessStatusCode)
                     .WaitAndRetry(5, i => TimeSpan.FromMilliseconds(300))
                     .Execute(() => _HttpClient.GetAsync("api/Pedido/BuscarPedidosDoDiaAtualPendentes?idEmpresa=" + idEmpresa.ToString()).Result)
-                    .Content.ReadAsAsync<TipoInteiro>().Result.inteiro;
+                    .EnsureSuccessStatusCode().Content.ReadAsAsync<TipoInteiro>().Result.inteiro;
         }
     }
 }

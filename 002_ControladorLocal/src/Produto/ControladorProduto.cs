@@ -110,7 +110,7 @@ namespace ControladorLocal.Produto
             decimal valorFinal = 0;
             if (valor == 0)
             {
-                return valor;
+                return produto.Valor;
             }
 
             if (tipo.Equals(EnumTipoCalculo.REAL) && regra.Equals(EnumRegraMatematica.SOMA))

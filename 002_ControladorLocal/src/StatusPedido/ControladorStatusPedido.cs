@@ -3,6 +3,7 @@ using Polly;
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
+using System.Threading.Tasks;
 
 namespace ControladorLocal.StatusPedido
 {
@@ -14,16 +15,19 @@ namespace ControladorLocal.StatusPedido
                 .HandleResult<HttpResponseMessage>(message => !message.IsSuccessStatusCode)
                 .WaitAndRetry(5, i => TimeSpan.FromMilliseconds(300))
                 .Execute(() => _HttpClient.GetAsync("api/StatusPedido/BuscarStatusPedidos").Result)
-                .Content.ReadAsAsync<IEnumerable<StatusPedidoViewModel>>().Result;
+                .EnsureSuccessStatusCode().Content.ReadAsAsync<IEnumerable<StatusPedidoViewModel>>().Result;
         }
 
-        public static async void AlterarStatusPedidos(int idPedido, int idStatusPedido, string txtLogPedido, int idEmpresa)
+        /// <summary>
+        /// The returned task fails when the order cannot be read or the change is not saved.
+        /// </summary>
+        public static async Task AlterarStatusPedidos(int idPedido, int idStatusPedido, string txtLogPedido, int idEmpresa)
         {
             PedidoViewModel pedido = await Policy
                 .HandleResult<HttpResponseMessage>(message => !message.IsSuccessStatusCode)
                 .WaitAndRetry(3, i => TimeSpan.FromMilliseconds(300))
                 .Execute(() => _HttpClient.GetAsync($"api/Pedido/BuscarPedidoPorId?idPedido={ idPedido }&idEmpresa={idEmpresa}").Result)
-                .Content.ReadAsAsync<PedidoViewModel>();
+                .EnsureSuccessStatusCode().Content.ReadAsAsync<PedidoViewModel>().ConfigureAwait(false);
 
             if (pedido != null)
             {
@@ -40,7 +44,8 @@ namespace ControladorLocal.StatusPedido
                 Policy
                 .HandleResult<HttpResponseMessage>(message => !message.IsSuccessStatusCode)
                 .WaitAndRetry(3, i => TimeSpan.FromMilliseconds(3000))
-                .Execute(() => _HttpClient.PostAsJsonAsync("api/Pedido/AlterarStatusPedidos", pedido).Result);
+                .Execute(() => _HttpClient.PostAsJsonAsync("api/Pedido/AlterarStatusPedidos", pedido).Result)
+                .EnsureSuccessStatusCode();
             }
         }
 

@@ -47,6 +47,7 @@ namespace LocalPrint.TextOnly
       // Copies are left to the driver; a count of zero or less still prints one.
       pd.PrinterSettings.Copies = (short)(_config.QtdeDeImpressao > 0 ? _config.QtdeDeImpressao : 1);
       pd.Print();
+      pd.Dispose();
     }
 
     private void Pd_PrintPage(object sender, PrintPageEventArgs e)
@@ -91,9 +92,10 @@ namespace LocalPrint.TextOnly
         e.Graphics.DrawString(
           s: texto,
           font: fLocal,
-          brush: new SolidBrush(Color.Black),
+          brush: Brushes.Black,
           layoutRectangle: new RectangleF(new PointF(this.margemEsquerda, yPosicao), tamanhoTexto),
           format: linhaImpressao.stringFormat);
+        fLocal.Dispose();
 
         // Two extra units between lines keep them from touching.
         yPosicao += (int)tamanhoTexto.Height + 2;
@@ -104,12 +106,13 @@ namespace LocalPrint.TextOnly
       e.Graphics.DrawString(
         ".\n.\n",
         f,
-        new SolidBrush(Color.Black),
+        Brushes.Black,
         new RectangleF(
           new PointF(
             this.margemEsquerda,
             yPosicao),
           tr));
+      f.Dispose();
     }
   }
 }

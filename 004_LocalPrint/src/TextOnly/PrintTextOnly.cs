@@ -47,8 +47,9 @@ namespace LocalPrint.TextOnly
         this._texto = texto;
         using (PrintDocument pd = new PrintDocument())
         {
-          //// Definir bobina papel.
-          PaperSize psize = new PaperSize("Cupom", this._larguraPapelColunas, int.MaxValue);
+          //// Definir bobina papel: as wide, in hundredths of an inch, as the columns in the
+          //// font (a monospaced character is about 0.6 of the font size wide).
+          PaperSize psize = new PaperSize("Cupom", (int)Math.Ceiling(this._larguraPapelColunas * this._tamanhoFonte * 0.6f / 72 * 100), int.MaxValue);
           pd.DefaultPageSettings.PaperSize = psize;
           Margins margenes = new Margins(1, 1, 1, 1);
           pd.DefaultPageSettings.Margins = margenes;
@@ -79,6 +80,7 @@ namespace LocalPrint.TextOnly
         Brushes.Black,
         e.MarginBounds.Left,
         e.MarginBounds.Top);
+      f.Dispose();
     }
 
     private string QuebrarTexto(string texto, int comprimentoMaximoDoTexto)
@@ -92,10 +94,11 @@ namespace LocalPrint.TextOnly
       {
         foreach (char charAtual in texto.ToCharArray())
         {
-          // Only a "\r\n" pair resets the column count; a lone "\n" does not.
+          // Only a "\r\n" pair resets the column count; a lone "\n" does not. The line feed is
+          // counted below, so the new line starts at 0.
           if (charAnterior == '\r' && charAtual == '\n')
           {
-            posicaoDentroDoTexto = 0;
+            posicaoDentroDoTexto = -1;
           }
 
           charAnterior = charAtual;

@@ -100,7 +100,7 @@ namespace LocalPrint.TextOnly
         /// </summary>
         private string CentralizarTexto(string texto)
         {
-            var retorno = texto;
+            var retorno = texto ?? string.Empty;
             if (!string.IsNullOrEmpty(texto))
             {
                 // The width is measured on the trimmed text, but the untrimmed text is what gets
@@ -269,11 +269,11 @@ namespace LocalPrint.TextOnly
             var retorno = orientacao.Equals(Orientacao.DIREITA) ? texto.PadRight(_qtdColunas, ' ') : texto.PadLeft(_qtdColunas, ' ');
             if (retorno.Length > _qtdColunas)
             {
-                // For example, with 32 columns and a length of 40, the remainder is 8. The trimmed
-                // last 8 characters, padded to 24, are appended, which brings the length to 64.
+                // For example, with 32 columns and a length of 40, the remainder is 8, so 24 spaces
+                // are appended, which brings the length to 64.
                 var repasse = retorno.Length % _qtdColunas;
                 if (repasse > 0)
-                    retorno += retorno.Substring(retorno.Length - repasse).Trim().PadRight(_qtdColunas - repasse, ' ');
+                    retorno = retorno.PadRight(retorno.Length + _qtdColunas - repasse, ' ');
             }
             return retorno;
         }
@@ -410,27 +410,21 @@ namespace LocalPrint.TextOnly
                         // The list itself is then printed one entry per "<br>" segment.
                         if (!string.IsNullOrEmpty(item.FirstOrDefault().ListIngredientesAdicionais))
                         {
-                            if (item.FirstOrDefault().ListIngredientesAdicionais.Contains("@@"))
-                                item.FirstOrDefault().ListIngredientesAdicionais.Replace("@@", "#ADICIONAL: ");
-                            else
+                            if (!item.FirstOrDefault().ListIngredientesAdicionais.Contains("@@"))
                                 _sb.Append(FormatarTexto("#ADICIONAL"));
-                            _sb.Append(FormatarTextoIngrediente(item.FirstOrDefault().ListIngredientesAdicionais));
+                            _sb.Append(FormatarTextoIngrediente(item.FirstOrDefault().ListIngredientesAdicionais.Replace("@@", "#ADICIONAL: ")));
                         }
                         if (!string.IsNullOrEmpty(item.FirstOrDefault().ListIngredientesRetirados))
                         {
-                            if (item.FirstOrDefault().ListIngredientesRetirados.Contains("@@"))
-                                item.FirstOrDefault().ListIngredientesRetirados.Replace("@@", "#RETIRADO: ");
-                            else
+                            if (!item.FirstOrDefault().ListIngredientesRetirados.Contains("@@"))
                                 _sb.Append(FormatarTexto("#RETIRADOS"));
-                            _sb.Append(FormatarTextoIngrediente(item.FirstOrDefault().ListIngredientesRetirados));
+                            _sb.Append(FormatarTextoIngrediente(item.FirstOrDefault().ListIngredientesRetirados.Replace("@@", "#RETIRADO: ")));
                         }
                         if (!string.IsNullOrEmpty(item.FirstOrDefault().ListIngredientesUnicos))
                         {
-                            if (item.FirstOrDefault().ListIngredientesUnicos.Contains("@@"))
-                                item.FirstOrDefault().ListIngredientesUnicos.Replace("@@", "#ADICIONAL UNICO: ");
-                            else
+                            if (!item.FirstOrDefault().ListIngredientesUnicos.Contains("@@"))
                                 _sb.Append(FormatarTexto("#INGREDIENTE UNICO"));
-                            _sb.Append(FormatarTextoIngrediente(item.FirstOrDefault().ListIngredientesUnicos));
+                            _sb.Append(FormatarTextoIngrediente(item.FirstOrDefault().ListIngredientesUnicos.Replace("@@", "#ADICIONAL UNICO: ")));
                         }
                         // The note is printed in upper case between two blank lines.
                         if (!string.IsNullOrEmpty(item.FirstOrDefault().Obs))
@@ -463,27 +457,21 @@ namespace LocalPrint.TextOnly
                         }
                         if (!string.IsNullOrEmpty(item.ListIngredientesAdicionais))
                         {
-                            if (item.ListIngredientesAdicionais.Contains("@@"))
-                                item.ListIngredientesRetirados.Replace("@@", "#ADICIONAL: ");
-                            else
+                            if (!item.ListIngredientesAdicionais.Contains("@@"))
                                 _sb.Append(FormatarTexto("#ADICIONAL"));
-                            _sb.Append(FormatarTextoIngrediente(item.ListIngredientesAdicionais));
+                            _sb.Append(FormatarTextoIngrediente(item.ListIngredientesAdicionais.Replace("@@", "#ADICIONAL: ")));
                         }
                         if (!string.IsNullOrEmpty(item.ListIngredientesRetirados))
                         {
-                            if (item.ListIngredientesRetirados.Contains("@@"))
-                                item.ListIngredientesRetirados.Replace("@@", "#RETIRADO: ");
-                            else
+                            if (!item.ListIngredientesRetirados.Contains("@@"))
                                 _sb.Append(FormatarTexto("#RETIRADOS"));
-                            _sb.Append(FormatarTextoIngrediente(item.ListIngredientesRetirados));
+                            _sb.Append(FormatarTextoIngrediente(item.ListIngredientesRetirados.Replace("@@", "#RETIRADO: ")));
                         }
                         if (!string.IsNullOrEmpty(item.ListIngredientesUnicos))
                         {
-                            if (item.ListIngredientesUnicos.Contains("@@"))
-                                item.ListIngredientesUnicos.Replace("@@", "#ADICIONAL UNICO: ");
-                            else
+                            if (!item.ListIngredientesUnicos.Contains("@@"))
                                 _sb.Append(FormatarTexto("#INGREDIENTE UNICO"));
-                            _sb.Append(FormatarTextoIngrediente(item.ListIngredientesUnicos));
+                            _sb.Append(FormatarTextoIngrediente(item.ListIngredientesUnicos.Replace("@@", "#ADICIONAL UNICO: ")));
                         }
                         if (!string.IsNullOrEmpty(item.Obs))
                         {
@@ -494,8 +482,7 @@ namespace LocalPrint.TextOnly
                     }
                 }
                 _sb.Append(ObterTracejado());
-                // The customer name is upper-cased, so NomeCliente must not be null.
-                _sb.Append(PreencherEspaco("CLIENTE: " + pedido.NomeCliente.ToUpper(), Orientacao.DIREITA));
+                _sb.Append(PreencherEspaco("CLIENTE: " + pedido.NomeCliente?.ToUpper(), Orientacao.DIREITA));
                 _sb.Append(ObterTracejado());
             }
             // Returns whatever the shared builder holds at this point.
@@ -533,7 +520,7 @@ namespace LocalPrint.TextOnly
                 _sb.Append(PreencherEspaco("PEDIDO: " + pedido.IdPedido.ToString("D6"), Orientacao.DIREITA));
                 _sb.Append(PreencherEspaco("DATA: " + pedido.DataPedido.ToString(), Orientacao.DIREITA));
                 // Wrapped rather than padded, so a long customer name continues on the next line.
-                _sb.Append(FormatarTexto("CLIENTE: " + pedido.NomeCliente.ToUpper()));
+                _sb.Append(FormatarTexto("CLIENTE: " + pedido.NomeCliente?.ToUpper()));
                 if (pedido.DataAgendamentoPedido.HasValue)
                     _sb.Append(PreencherEspaco("Previsão: entregar pedido em " + pedido.DataAgendamentoPedido.Value.ToShortDateString() + " entre " + pedido.HoraAgendamentoPedido, Orientacao.DIREITA));
                 else
@@ -689,7 +676,7 @@ namespace LocalPrint.TextOnly
                 _sb.Append(ObterTracejado());
                 _sb.Append(PreencherEspaco("PEDIDO: " + pedido.IdPedido.ToString("D6"), Orientacao.DIREITA));
                 _sb.Append(PreencherEspaco("DATA: " + pedido.DataPedido.ToString(), Orientacao.DIREITA));
-                _sb.Append(FormatarTexto("CLIENTE: " + pedido.NomeCliente.ToUpper()));
+                _sb.Append(FormatarTexto("CLIENTE: " + pedido.NomeCliente?.ToUpper()));
                 if (pedido.DataAgendamentoPedido.HasValue)
                     _sb.Append(PreencherEspaco("Previsão: entregar pedido em " + pedido.DataAgendamentoPedido.Value.ToShortDateString() + " entre " + pedido.HoraAgendamentoPedido, Orientacao.DIREITA));
                 else
@@ -721,27 +708,21 @@ namespace LocalPrint.TextOnly
                     }
                     if (!string.IsNullOrEmpty(item.ListIngredientesAdicionais))
                     {
-                        if (item.ListIngredientesAdicionais.Contains("@@"))
-                            item.ListIngredientesRetirados.Replace("@@", "#ADICIONAL: ");
-                        else
+                        if (!item.ListIngredientesAdicionais.Contains("@@"))
                             _sb.Append(FormatarTexto("#ADICIONAL"));
-                        _sb.Append(FormatarTextoIngrediente(item.ListIngredientesAdicionais));
+                        _sb.Append(FormatarTextoIngrediente(item.ListIngredientesAdicionais.Replace("@@", "#ADICIONAL: ")));
                     }
                     if (!string.IsNullOrEmpty(item.ListIngredientesRetirados))
                     {
-                        if (item.ListIngredientesRetirados.Contains("@@"))
-                            item.ListIngredientesRetirados.Replace("@@", "#RETIRADO: ");
-                        else
+                        if (!item.ListIngredientesRetirados.Contains("@@"))
                             _sb.Append(FormatarTexto("#RETIRADOS"));
-                        _sb.Append(FormatarTextoIngrediente(item.ListIngredientesRetirados));
+                        _sb.Append(FormatarTextoIngrediente(item.ListIngredientesRetirados.Replace("@@", "#RETIRADO: ")));
                     }
                     if (!string.IsNullOrEmpty(item.ListIngredientesUnicos))
                     {
-                        if (item.ListIngredientesUnicos.Contains("@@"))
-                            item.ListIngredientesUnicos.Replace("@@", "#ADICIONAL UNICO: ");
-                        else
+                        if (!item.ListIngredientesUnicos.Contains("@@"))
                             _sb.Append(FormatarTexto("#INGREDIENTE UNICO"));
-                        _sb.Append(FormatarTextoIngrediente(item.ListIngredientesUnicos));
+                        _sb.Append(FormatarTextoIngrediente(item.ListIngredientesUnicos.Replace("@@", "#ADICIONAL UNICO: ")));
                     }
                     // Only one blank line is added before the note here. The blank line after the
                     // item is always added, with or without a note.
@@ -833,7 +814,7 @@ namespace LocalPrint.TextOnly
                 _sb.Append(ObterTracejado());
                 _sb.Append(PreencherEspaco("PEDIDO: " + pedido.IdPedido.ToString("D6"), Orientacao.DIREITA));
                 _sb.Append(PreencherEspaco("DATA: " + pedido.DataPedido.ToString(), Orientacao.DIREITA));
-                _sb.Append(FormatarTexto("CLIENTE: " + pedido.NomeCliente.ToUpper()));
+                _sb.Append(FormatarTexto("CLIENTE: " + pedido.NomeCliente?.ToUpper()));
                 if (pedido.DataAgendamentoPedido.HasValue)
                     _sb.Append(PreencherEspaco("Previsão: entregar pedido em " + pedido.DataAgendamentoPedido.Value.ToShortDateString() + " entre " + pedido.HoraAgendamentoPedido, Orientacao.DIREITA));
                 else
@@ -865,27 +846,21 @@ namespace LocalPrint.TextOnly
                     }
                     if (!string.IsNullOrEmpty(item.ListIngredientesAdicionais))
                     {
-                        if (item.ListIngredientesAdicionais.Contains("@@"))
-                            item.ListIngredientesRetirados.Replace("@@", "#ADICIONAL: ");
-                        else
+                        if (!item.ListIngredientesAdicionais.Contains("@@"))
                             _sb.Append(FormatarTexto("#ADICIONAL"));
-                        _sb.Append(FormatarTextoIngrediente(item.ListIngredientesAdicionais));
+                        _sb.Append(FormatarTextoIngrediente(item.ListIngredientesAdicionais.Replace("@@", "#ADICIONAL: ")));
                     }
                     if (!string.IsNullOrEmpty(item.ListIngredientesRetirados))
                     {
-                        if (item.ListIngredientesRetirados.Contains("@@"))
-                            item.ListIngredientesRetirados.Replace("@@", "#RETIRADO: ");
-                        else
+                        if (!item.ListIngredientesRetirados.Contains("@@"))
                             _sb.Append(FormatarTexto("#RETIRADOS"));
-                        _sb.Append(FormatarTextoIngrediente(item.ListIngredientesRetirados));
+                        _sb.Append(FormatarTextoIngrediente(item.ListIngredientesRetirados.Replace("@@", "#RETIRADO: ")));
                     }
                     if (!string.IsNullOrEmpty(item.ListIngredientesUnicos))
                     {
-                        if (item.ListIngredientesUnicos.Contains("@@"))
-                            item.ListIngredientesUnicos.Replace("@@", "#ADICIONAL UNICO: ");
-                        else
+                        if (!item.ListIngredientesUnicos.Contains("@@"))
                             _sb.Append(FormatarTexto("#INGREDIENTE UNICO"));
-                        _sb.Append(FormatarTextoIngrediente(item.ListIngredientesUnicos));
+                        _sb.Append(FormatarTextoIngrediente(item.ListIngredientesUnicos.Replace("@@", "#ADICIONAL UNICO: ")));
                     }
                     if (!string.IsNullOrEmpty(item.Obs))
                     {
@@ -995,12 +970,11 @@ namespace LocalPrint.TextOnly
                                     LinhaImpressao subItem = new LinhaImpressao("#INGREDIENTE UNICO");
                                     subItem.Negrito = negrito;
                                     subItem.TamanhoFonte = fontSize;
+                                    linhas.Add(subItem);
                                 }
-                                else
-                                    item.ListIngredientesUnicos.Replace("@@", "#ADICIONAL UNICO: ");
                                 // In styled output, "<br>" becomes a real line feed, so each
                                 // ingredient prints on its own line.
-                                LinhaImpressao _subItem = new LinhaImpressao(item.ListIngredientesUnicos.Replace("<br>", "\n"));
+                                LinhaImpressao _subItem = new LinhaImpressao(item.ListIngredientesUnicos.Replace("@@", "#ADICIONAL UNICO: ").Replace("<br>", "\n"));
                                 _subItem.Negrito = negrito;
                                 _subItem.TamanhoFonte = fontSize;
                                 linhas.Add(_subItem);
@@ -1014,9 +988,7 @@ namespace LocalPrint.TextOnly
                                     subItem.TamanhoFonte = fontSize;
                                     linhas.Add(subItem);
                                 }
-                                else
-                                    item.ListIngredientesRetirados.Replace("@@", "#ADICIONAL: ");
-                                LinhaImpressao _subItem = new LinhaImpressao(item.ListIngredientesAdicionais.Replace("<br>", "\n"));
+                                LinhaImpressao _subItem = new LinhaImpressao(item.ListIngredientesAdicionais.Replace("@@", "#ADICIONAL: ").Replace("<br>", "\n"));
                                 _subItem.Negrito = negrito;
                                 _subItem.TamanhoFonte = fontSize;
                                 linhas.Add(_subItem);
@@ -1031,9 +1003,7 @@ namespace LocalPrint.TextOnly
                                     subItem.TamanhoFonte = fontSize;
                                     linhas.Add(subItem);
                                 }
-                                else
-                                    item.ListIngredientesRetirados.Replace("@@", "#RETIRADO: ");
-                                LinhaImpressao _subItem = new LinhaImpressao(item.ListIngredientesRetirados.Replace("<br>", "\n"));
+                                LinhaImpressao _subItem = new LinhaImpressao(item.ListIngredientesRetirados.Replace("@@", "#RETIRADO: ").Replace("<br>", "\n"));
                                 _subItem.Negrito = negrito;
                                 _subItem.TamanhoFonte = fontSize;
                                 linhas.Add(_subItem);
@@ -1063,10 +1033,9 @@ namespace LocalPrint.TextOnly
                                 LinhaImpressao subItem = new LinhaImpressao("#INGREDIENTE UNICO");
                                 subItem.Negrito = negrito;
                                 subItem.TamanhoFonte = fontSize;
+                                linhas.Add(subItem);
                             }
-                            else
-                                item.ListIngredientesUnicos.Replace("@@", "#ADICIONAL UNICO: ");
-                            LinhaImpressao _subItem = new LinhaImpressao(item.ListIngredientesUnicos.Replace("<br>", "\n"));
+                            LinhaImpressao _subItem = new LinhaImpressao(item.ListIngredientesUnicos.Replace("@@", "#ADICIONAL UNICO: ").Replace("<br>", "\n"));
                             _subItem.Negrito = negrito;
                             _subItem.TamanhoFonte = fontSize;
                             linhas.Add(_subItem);
@@ -1080,9 +1049,7 @@ namespace LocalPrint.TextOnly
                                 subItem.TamanhoFonte = fontSize;
                                 linhas.Add(subItem);
                             }
-                            else
-                                item.ListIngredientesRetirados.Replace("@@", "#ADICIONAL: ");
-                            LinhaImpressao _subItem = new LinhaImpressao(item.ListIngredientesAdicionais.Replace("<br>", "\n"));
+                            LinhaImpressao _subItem = new LinhaImpressao(item.ListIngredientesAdicionais.Replace("@@", "#ADICIONAL: ").Replace("<br>", "\n"));
                             _subItem.Negrito = negrito;
                             _subItem.TamanhoFonte = fontSize;
                             linhas.Add(_subItem);
@@ -1097,9 +1064,7 @@ namespace LocalPrint.TextOnly
                                 subItem.TamanhoFonte = fontSize;
                                 linhas.Add(subItem);
                             }
-                            else
-                                item.ListIngredientesRetirados.Replace("@@", "#RETIRADO: ");
-                            LinhaImpressao _subItem = new LinhaImpressao(item.ListIngredientesRetirados.Replace("<br>", "\n"));
+                            LinhaImpressao _subItem = new LinhaImpressao(item.ListIngredientesRetirados.Replace("@@", "#RETIRADO: ").Replace("<br>", "\n"));
                             _subItem.Negrito = negrito;
                             _subItem.TamanhoFonte = fontSize;
                             linhas.Add(_subItem);
@@ -1110,7 +1075,7 @@ namespace LocalPrint.TextOnly
                         }
                     }
                 }
-                linhas.Add(new LinhaImpressao("CLIENTE: " + pedido.NomeCliente.ToUpper(), negrito, fontSize));
+                linhas.Add(new LinhaImpressao("CLIENTE: " + pedido.NomeCliente?.ToUpper(), negrito, fontSize));
                 // A lone line feed adds vertical space before the closing dashes.
                 linhas.Add(new LinhaImpressao("\n"));
                 var linhaFinal = new LinhaImpressao("----------");
@@ -1145,7 +1110,7 @@ namespace LocalPrint.TextOnly
                     linhas.Add(new LinhaImpressao(configuracao.LinhaNota4, negrito, fontSize, new StringFormat { Alignment = StringAlignment.Center }));
                 linhas.Add(new LinhaImpressao("PEDIDO: " + pedido.IdPedido.ToString("D6"), negrito, fontSize));
                 linhas.Add(new LinhaImpressao("DATA: " + pedido.DataPedido.ToString(), negrito, fontSize));
-                linhas.Add(new LinhaImpressao("CLIENTE: " + pedido.NomeCliente.ToUpper(), negrito, fontSize));
+                linhas.Add(new LinhaImpressao("CLIENTE: " + pedido.NomeCliente?.ToUpper(), negrito, fontSize));
                 // The delivery forecast is printed 10% larger than the base font.
                 if (pedido.DataAgendamentoPedido.HasValue)
                     linhas.Add(new LinhaImpressao("Previsão: entregar pedido em " + pedido.DataAgendamentoPedido.Value.ToShortDateString() + " entre " + pedido.HoraAgendamentoPedido, negrito, fontSize * 1.1));
@@ -1176,10 +1141,9 @@ namespace LocalPrint.TextOnly
                                     LinhaImpressao subItem = new LinhaImpressao("#INGREDIENTE UNICO");
                                     subItem.Negrito = negrito;
                                     subItem.TamanhoFonte = fontSize;
+                                    linhas.Add(subItem);
                                 }
-                                else
-                                    item.ListIngredientesUnicos.Replace("@@", "#ADICIONAL UNICO: ");
-                                LinhaImpressao _subItem = new LinhaImpressao(item.ListIngredientesUnicos.Replace("<br>", "\n"));
+                                LinhaImpressao _subItem = new LinhaImpressao(item.ListIngredientesUnicos.Replace("@@", "#ADICIONAL UNICO: ").Replace("<br>", "\n"));
                                 _subItem.Negrito = negrito;
                                 _subItem.TamanhoFonte = fontSize;
                                 linhas.Add(_subItem);
@@ -1193,9 +1157,7 @@ namespace LocalPrint.TextOnly
                                     subItem.TamanhoFonte = fontSize;
                                     linhas.Add(subItem);
                                 }
-                                else
-                                    item.ListIngredientesRetirados.Replace("@@", "#ADICIONAL: ");
-                                LinhaImpressao _subItem = new LinhaImpressao(item.ListIngredientesAdicionais.Replace("<br>", "\n"));
+                                LinhaImpressao _subItem = new LinhaImpressao(item.ListIngredientesAdicionais.Replace("@@", "#ADICIONAL: ").Replace("<br>", "\n"));
                                 _subItem.Negrito = negrito;
                                 _subItem.TamanhoFonte = fontSize;
                                 linhas.Add(_subItem);
@@ -1210,9 +1172,7 @@ namespace LocalPrint.TextOnly
                                     subItem.TamanhoFonte = fontSize;
                                     linhas.Add(subItem);
                                 }
-                                else
-                                    item.ListIngredientesRetirados.Replace("@@", "#RETIRADO: ");
-                                LinhaImpressao _subItem = new LinhaImpressao(item.ListIngredientesRetirados.Replace("<br>", "\n"));
+                                LinhaImpressao _subItem = new LinhaImpressao(item.ListIngredientesRetirados.Replace("@@", "#RETIRADO: ").Replace("<br>", "\n"));
                                 _subItem.Negrito = negrito;
                                 _subItem.TamanhoFonte = fontSize;
                                 linhas.Add(_subItem);
@@ -1240,10 +1200,9 @@ namespace LocalPrint.TextOnly
                                 LinhaImpressao subItem = new LinhaImpressao("#INGREDIENTE UNICO");
                                 subItem.Negrito = negrito;
                                 subItem.TamanhoFonte = fontSize;
+                                linhas.Add(subItem);
                             }
-                            else
-                                item.ListIngredientesUnicos.Replace("@@", "#ADICIONAL UNICO: ");
-                            LinhaImpressao _subItem = new LinhaImpressao(item.ListIngredientesUnicos.Replace("<br>", "\n"));
+                            LinhaImpressao _subItem = new LinhaImpressao(item.ListIngredientesUnicos.Replace("@@", "#ADICIONAL UNICO: ").Replace("<br>", "\n"));
                             _subItem.Negrito = negrito;
                             _subItem.TamanhoFonte = fontSize;
                             linhas.Add(_subItem);
@@ -1257,9 +1216,7 @@ namespace LocalPrint.TextOnly
                                 subItem.TamanhoFonte = fontSize;
                                 linhas.Add(subItem);
                             }
-                            else
-                                item.ListIngredientesRetirados.Replace("@@", "#ADICIONAL: ");
-                            LinhaImpressao _subItem = new LinhaImpressao(item.ListIngredientesAdicionais.Replace("<br>", "\n"));
+                            LinhaImpressao _subItem = new LinhaImpressao(item.ListIngredientesAdicionais.Replace("@@", "#ADICIONAL: ").Replace("<br>", "\n"));
                             _subItem.Negrito = negrito;
                             _subItem.TamanhoFonte = fontSize;
                             linhas.Add(_subItem);
@@ -1274,9 +1231,7 @@ namespace LocalPrint.TextOnly
                                 subItem.TamanhoFonte = fontSize;
                                 linhas.Add(subItem);
                             }
-                            else
-                                item.ListIngredientesRetirados.Replace("@@", "#RETIRADO: ");
-                            LinhaImpressao _subItem = new LinhaImpressao(item.ListIngredientesRetirados.Replace("<br>", "\n"));
+                            LinhaImpressao _subItem = new LinhaImpressao(item.ListIngredientesRetirados.Replace("@@", "#RETIRADO: ").Replace("<br>", "\n"));
                             _subItem.Negrito = negrito;
                             _subItem.TamanhoFonte = fontSize;
                             linhas.Add(_subItem);
