@@ -51,10 +51,7 @@ namespace LocalSyviNex.Programa
             using (frmListGradeIngrediente frmListGradeIngrediente = new frmListGradeIngrediente(this.GradeSelecionada.Ingredientes))
             {
                 frmListGradeIngrediente.ShowDialog();
-                if (frmListGradeIngrediente.ListGradeIngredientes?.Count > 0)
-                {
-                    this._presenter.AtualizarIngredientesIdenticosNasGradesProduto(frmListGradeIngrediente.ListGradeIngredientes);
-                }
+                this._presenter.AtualizarIngredientesIdenticosNasGradesProduto(frmListGradeIngrediente.ListGradeIngredientes);
             }
         }
 
