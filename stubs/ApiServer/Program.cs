@@ -1,4 +1,4 @@
-// Stand-in for the shop's web API that ControladorLocal (part 002) calls at the setting UrlApi.
+// Stand-in for the shop's web API that ControladorLocal calls at the setting UrlApi.
 // A small working replacement: every route the controllers call, over in-memory data seeded from
 // seed.json at start (order times are set relative to the start). Its token route is a plain
 // sign-in stand-in: it gives a token for the seeded owner's credentials only, and every other
