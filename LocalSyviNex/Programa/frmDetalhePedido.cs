@@ -111,140 +111,140 @@ namespace LocalSyviNex.Programa
             try
             {
                 this._listItensPedidos = new List<ItemPedidoViewModel>();
-                string text = File.ReadAllText("Html\\pedido.html");
+                string html = File.ReadAllText("Html\\pedido.html");
                 string path = "Html\\itemPedido.html";
-                string newValue = string.Empty;
+                string statusHtml = string.Empty;
                 if (this._pedidoViewModel.NomeStatusPedido.Equals("Aguardando aprovação"))
                 {
-                    newValue = "<span style=\"padding:10px; background-color: rgb(207, 207, 207);\">Aguardando aprovação</span>";
+                    statusHtml = "<span style=\"padding:10px; background-color: rgb(207, 207, 207);\">Aguardando aprovação</span>";
                 }
                 else if (this._pedidoViewModel.NomeStatusPedido.Equals("Pedido Aprovado"))
                 {
-                    newValue = "<span style=\"padding:10px; background-color: rgb(255, 245, 190);\">Pedido Aprovado</span>";
+                    statusHtml = "<span style=\"padding:10px; background-color: rgb(255, 245, 190);\">Pedido Aprovado</span>";
                 }
                 else if (this._pedidoViewModel.NomeStatusPedido.Equals("Saiu para entrega"))
                 {
-                    newValue = "<span style=\"padding:10px; background-color: rgb(190, 190, 255);\">Saiu para entrega</span>";
+                    statusHtml = "<span style=\"padding:10px; background-color: rgb(190, 190, 255);\">Saiu para entrega</span>";
                 }
                 else if (this._pedidoViewModel.NomeStatusPedido.Equals("Pronto para Retirada"))
                 {
-                    newValue = "<span style=\"padding:10px; background-color: rgb(220, 220, 255);\">Pronto para Retirada</span>";
+                    statusHtml = "<span style=\"padding:10px; background-color: rgb(220, 220, 255);\">Pronto para Retirada</span>";
                 }
                 else if (this._pedidoViewModel.NomeStatusPedido.Equals("Entregue e concluído"))
                 {
-                    newValue = "<span style=\"padding:10px; background-color: rgb(190, 255, 190);\">Entregue e concluído</span>";
+                    statusHtml = "<span style=\"padding:10px; background-color: rgb(190, 255, 190);\">Entregue e concluído</span>";
                 }
                 else if (this._pedidoViewModel.NomeStatusPedido.Equals("Visualizado:Aguardando aprovação"))
                 {
-                    newValue = "<span style=\"padding:10px; background-color: rgb(207, 207, 207);\">Visualizado:Aguardando aprovação</span>";
+                    statusHtml = "<span style=\"padding:10px; background-color: rgb(207, 207, 207);\">Visualizado:Aguardando aprovação</span>";
                 }
                 else if (this._pedidoViewModel.NomeStatusPedido.Equals("Recusado"))
                 {
-                    newValue = "<span style=\"padding:10px; background-color: rgb(255, 190, 190);\">Recusado</span>";
+                    statusHtml = "<span style=\"padding:10px; background-color: rgb(255, 190, 190);\">Recusado</span>";
                 }
-                text = text.Replace("{{StatusPedido}}", newValue);
+                html = html.Replace("{{StatusPedido}}", statusHtml);
                 if (!this._pedidoViewModel.RetirarPedido)
                 {
-                    text = text.Replace("{{EsconderRetirada}}", "display:none;");
+                    html = html.Replace("{{EsconderRetirada}}", "display:none;");
                 }
                 if (!this._pedidoViewModel.EnviarNota)
                 {
-                    text = text.Replace("{{EsconderPedirNota}}", "display:none;");
+                    html = html.Replace("{{EsconderPedirNota}}", "display:none;");
                 }
-                text = text.Replace("{{IdPedido}}", this._pedidoViewModel.IdPedido.ToString());
-                text = text.Replace("{{DataPedido}}", this._pedidoViewModel.DataPedido.ToString("dd/MM/yyyy HH:mm"));
+                html = html.Replace("{{IdPedido}}", this._pedidoViewModel.IdPedido.ToString());
+                html = html.Replace("{{DataPedido}}", this._pedidoViewModel.DataPedido.ToString("dd/MM/yyyy HH:mm"));
                 if (this._pedidoViewModel.DataAgendamentoPedido.HasValue)
                 {
-                    text = text.Replace("{{Previsao}}", "entregar pedido em " + this._pedidoViewModel.DataAgendamentoPedido.Value.ToShortDateString() + " entre " + this._pedidoViewModel.HoraAgendamentoPedido);
+                    html = html.Replace("{{Previsao}}", "entregar pedido em " + this._pedidoViewModel.DataAgendamentoPedido.Value.ToShortDateString() + " entre " + this._pedidoViewModel.HoraAgendamentoPedido);
                 }
                 else
                 {
-                    text = text.Replace("{{Previsao}}", "entregar até " + this._pedidoViewModel.Previsao.ToString());
+                    html = html.Replace("{{Previsao}}", "entregar até " + this._pedidoViewModel.Previsao);
                 }
-                text = text.Replace("{{NomeEmpresa}}", WebUtility.HtmlEncode(this._pedidoViewModel.NomeEmpresa));
-                text = text.Replace("{{NomeCliente}}", WebUtility.HtmlEncode(this._pedidoViewModel.NomeCliente));
-                text = text.Replace("{{ValorTotalPedido}}", this._pedidoViewModel.ValorTotalPedido.ToString("F2"));
-                text = text.Replace("{{NomeFormaPagamento}}", WebUtility.HtmlEncode(this._pedidoViewModel.NomeFormaPagamento));
-                text = text.Replace("{{QtdeDePedidosRealizados}}", ControladorPedido.QtdeDePedidosRealizados(this._pedidoViewModel.IdCliente, Util.Empresa.IdEmpresa).ToString());
-                text = text.Replace("{{Telefone}}", WebUtility.HtmlEncode(this._pedidoViewModel.Telefone));
+                html = html.Replace("{{NomeEmpresa}}", WebUtility.HtmlEncode(this._pedidoViewModel.NomeEmpresa));
+                html = html.Replace("{{NomeCliente}}", WebUtility.HtmlEncode(this._pedidoViewModel.NomeCliente));
+                html = html.Replace("{{ValorTotalPedido}}", this._pedidoViewModel.ValorTotalPedido.ToString("F2"));
+                html = html.Replace("{{NomeFormaPagamento}}", WebUtility.HtmlEncode(this._pedidoViewModel.NomeFormaPagamento));
+                html = html.Replace("{{QtdeDePedidosRealizados}}", ControladorPedido.QtdeDePedidosRealizados(this._pedidoViewModel.IdCliente, Util.Empresa.IdEmpresa).ToString());
+                html = html.Replace("{{Telefone}}", WebUtility.HtmlEncode(this._pedidoViewModel.Telefone));
                 if (!string.IsNullOrEmpty(this._pedidoViewModel.Obs))
                 {
-                    text = text.Replace("{{ObsPedido}}", "Obs:" + WebUtility.HtmlEncode(this._pedidoViewModel.Obs));
+                    html = html.Replace("{{ObsPedido}}", "Obs:" + WebUtility.HtmlEncode(this._pedidoViewModel.Obs));
                 }
                 else
                 {
-                    text = text.Replace("{{ObsPedido}}", string.Empty);
+                    html = html.Replace("{{ObsPedido}}", string.Empty);
                 }
-                text = text.Replace("{{Rua}}", WebUtility.HtmlEncode(this._pedidoViewModel.Rua));
-                text = text.Replace("{{Bairro}}", WebUtility.HtmlEncode(this._pedidoViewModel.Bairro));
-                text = text.Replace("{{Numero}}", WebUtility.HtmlEncode(this._pedidoViewModel.Numero));
-                text = text.Replace("{{Cep}}", WebUtility.HtmlEncode(this._pedidoViewModel.Cep));
-                text = text.Replace("{{Cidade}}", WebUtility.HtmlEncode(this._pedidoViewModel.Cidade));
-                text = text.Replace("{{Uf}}", WebUtility.HtmlEncode(this._pedidoViewModel.Uf));
-                text = text.Replace("{{Complemento}}", WebUtility.HtmlEncode(this._pedidoViewModel.Complemento));
-                text = text.Replace("{{PontoDeReferencia}}", WebUtility.HtmlEncode(this._pedidoViewModel.PontoDeReferencia));
-                text = text.Replace("{{NomeFormaPagamento}}", WebUtility.HtmlEncode(this._pedidoViewModel.NomeFormaPagamento));
-                text = text.Replace("{{NomeStatusPagamento}}", WebUtility.HtmlEncode(this._pedidoViewModel.NomeStatusPagamento));
-                text = text.Replace("{{ValorItensPedido}}", this._pedidoViewModel.ValorItensPedido.ToString("c"));
-                text = text.Replace("{{Desconto}}", this._pedidoViewModel.Desconto.ToString("c"));
-                text = text.Replace("{{TaxaEntrega}}", this._pedidoViewModel.TaxaEntrega.ToString("c"));
-                text = text.Replace("{{ValorTotalPedido}}", this._pedidoViewModel.ValorTotalPedido.ToString("c"));
-                decimal num = 0m;
+                html = html.Replace("{{Rua}}", WebUtility.HtmlEncode(this._pedidoViewModel.Rua));
+                html = html.Replace("{{Bairro}}", WebUtility.HtmlEncode(this._pedidoViewModel.Bairro));
+                html = html.Replace("{{Numero}}", WebUtility.HtmlEncode(this._pedidoViewModel.Numero));
+                html = html.Replace("{{Cep}}", WebUtility.HtmlEncode(this._pedidoViewModel.Cep));
+                html = html.Replace("{{Cidade}}", WebUtility.HtmlEncode(this._pedidoViewModel.Cidade));
+                html = html.Replace("{{Uf}}", WebUtility.HtmlEncode(this._pedidoViewModel.Uf));
+                html = html.Replace("{{Complemento}}", WebUtility.HtmlEncode(this._pedidoViewModel.Complemento));
+                html = html.Replace("{{PontoDeReferencia}}", WebUtility.HtmlEncode(this._pedidoViewModel.PontoDeReferencia));
+                html = html.Replace("{{NomeFormaPagamento}}", WebUtility.HtmlEncode(this._pedidoViewModel.NomeFormaPagamento));
+                html = html.Replace("{{NomeStatusPagamento}}", WebUtility.HtmlEncode(this._pedidoViewModel.NomeStatusPagamento));
+                html = html.Replace("{{ValorItensPedido}}", this._pedidoViewModel.ValorItensPedido.ToString("c"));
+                html = html.Replace("{{Desconto}}", this._pedidoViewModel.Desconto.ToString("c"));
+                html = html.Replace("{{TaxaEntrega}}", this._pedidoViewModel.TaxaEntrega.ToString("c"));
+                html = html.Replace("{{ValorTotalPedido}}", this._pedidoViewModel.ValorTotalPedido.ToString("c"));
+                decimal valorDoTroco = 0m;
                 if (this._pedidoViewModel.ValorTrocoPedido.HasValue)
                 {
-                    num = this._pedidoViewModel.ValorTrocoPedido.Value;
+                    valorDoTroco = this._pedidoViewModel.ValorTrocoPedido.Value;
                 }
-                text = text.Replace("{{ValorDoTroco}}", num.ToString("c"));
-                decimal num2 = 0m;
+                html = html.Replace("{{ValorDoTroco}}", valorDoTroco.ToString("c"));
+                decimal trocoPara = 0m;
                 if (this._pedidoViewModel.Troco.HasValue)
                 {
-                    num2 = this._pedidoViewModel.Troco.Value;
+                    trocoPara = this._pedidoViewModel.Troco.Value;
                 }
-                text = text.Replace("{{TrocoPara}}", num2.ToString("c"));
-                string text2 = string.Empty;
+                html = html.Replace("{{TrocoPara}}", trocoPara.ToString("c"));
+                string itensHtml = string.Empty;
                 foreach (ItemPedidoViewModel item in this._pedidoViewModel.ItensPedidoViewModel)
                 {
                     this._listItensPedidos.Add(item);
-                    var text3 = File.ReadAllText(path);
-                    text3 = text3.Replace("{{NomeProduto}}", WebUtility.HtmlEncode(item.NomeProduto.ToString()));
+                    var itemHtml = File.ReadAllText(path);
+                    itemHtml = itemHtml.Replace("{{NomeProduto}}", WebUtility.HtmlEncode(item.NomeProduto.ToString()));
                     if (!string.IsNullOrEmpty(item.Obs))
                     {
-                        text3 = text3.Replace("{{Obs}}", "<br />#OBS <br />" + WebUtility.HtmlEncode(item.Obs.ToUpper()));
+                        itemHtml = itemHtml.Replace("{{Obs}}", "<br />#OBS <br />" + WebUtility.HtmlEncode(item.Obs.ToUpper()));
                     }
                     else
                     {
-                        text3 = text3.Replace("{{Obs}}", string.Empty);
+                        itemHtml = itemHtml.Replace("{{Obs}}", string.Empty);
                     }
-                    text3 = text3.Replace("{{Qtde}}", item.Qtde.ToString());
-                    text3 = text3.Replace("{{Valor}}", item.Valor.ToString());
+                    itemHtml = itemHtml.Replace("{{Qtde}}", item.Qtde.ToString());
+                    itemHtml = itemHtml.Replace("{{Valor}}", item.Valor.ToString());
                     if (!string.IsNullOrEmpty(item.ListIngredientesAdicionais))
                     {
-                        text3 = text3.Replace("{{ListIngredientesAdicionais}}", "#ADICIONAIS <br />" + item.ListIngredientesAdicionais.ToString());
+                        itemHtml = itemHtml.Replace("{{ListIngredientesAdicionais}}", "#ADICIONAIS <br />" + item.ListIngredientesAdicionais);
                     }
                     else
                     {
-                        text3 = text3.Replace("{{ListIngredientesAdicionais}}", string.Empty);
+                        itemHtml = itemHtml.Replace("{{ListIngredientesAdicionais}}", string.Empty);
                     }
                     if (!string.IsNullOrEmpty(item.ListIngredientesRetirados))
                     {
-                        text3 = text3.Replace("{{ListIngredientesRetirados}}", "<br />#RETIRADOS <br />" + item.ListIngredientesRetirados.ToString());
+                        itemHtml = itemHtml.Replace("{{ListIngredientesRetirados}}", "<br />#RETIRADOS <br />" + item.ListIngredientesRetirados);
                     }
                     else
                     {
-                        text3 = text3.Replace("{{ListIngredientesRetirados}}", string.Empty);
+                        itemHtml = itemHtml.Replace("{{ListIngredientesRetirados}}", string.Empty);
                     }
                     if (!string.IsNullOrEmpty(item.ListIngredientesUnicos))
                     {
-                        text3 = text3.Replace("{{ListIngredientesUnicos}}", "<br />#ÚNICOS <br />" + item.ListIngredientesUnicos.ToString());
+                        itemHtml = itemHtml.Replace("{{ListIngredientesUnicos}}", "<br />#ÚNICOS <br />" + item.ListIngredientesUnicos);
                     }
                     else
                     {
-                        text3 = text3.Replace("{{ListIngredientesUnicos}}", string.Empty);
+                        itemHtml = itemHtml.Replace("{{ListIngredientesUnicos}}", string.Empty);
                     }
-                    text2 += text3.ToString();
+                    itensHtml += itemHtml;
                 }
-                text = text.Replace("{{ItensPedido}}", text2.ToString());
-                this.wbPedido.DocumentText = text;
+                html = html.Replace("{{ItensPedido}}", itensHtml);
+                this.wbPedido.DocumentText = html;
             }
             catch (Exception)
             {
@@ -271,7 +271,7 @@ namespace LocalSyviNex.Programa
                         {
                             btnAprovarPedido.Text = ((!_pedidoViewModel.RetirarPedido) ? "Despachar Pedido" : "Retirar Pedido");
                             btnAprovarPedido.BackColor = Color.RoyalBlue;
-                            btnAprovarPedido.Image = ((!_pedidoViewModel.RetirarPedido) ? ((Image)Resources.round_two_wheeler_white_24dp) : ((Image)Resources.round_home_white_24dp));
+                            btnAprovarPedido.Image = ((!_pedidoViewModel.RetirarPedido) ? Resources.round_two_wheeler_white_24dp : Resources.round_home_white_24dp);
                             btnAprovarPedido.Tag = ((!_pedidoViewModel.RetirarPedido) ? 3 : 12);
                         }
                         else if (_pedidoViewModel.IdStatusPedido.Equals(12) || _pedidoViewModel.IdStatusPedido.Equals(3))
@@ -383,7 +383,7 @@ namespace LocalSyviNex.Programa
 
         public void PrepararImpressao(int qtdeCopias, ConfigSistemaLocalViewModel configImpressora)
         {
-            PrintTextOnly printTextOnly = new PrintTextOnly((float)configImpressora.TamanhoFontPrint, configImpressora.ModeloImpressao, configImpressora.ImpressoraPadrao);
+            PrintTextOnly printTextOnly = new PrintTextOnly(configImpressora.TamanhoFontPrint, configImpressora.ModeloImpressao, configImpressora.ImpressoraPadrao);
             TextOnly textOnly = new TextOnly(configImpressora.ModeloImpressao);
             if (("COZINHA".Equals(configImpressora.NomeTipoImpressao.Trim().ToUpper())))
             {
@@ -409,17 +409,17 @@ namespace LocalSyviNex.Programa
             {
                 fontStyle = FontStyle.Bold;
             }
-            using (Font font = new Font("Courier New", (float)PedidoPrint.configImpressora.TamanhoFontPrint, fontStyle))
+            using (Font font = new Font("Courier New", PedidoPrint.configImpressora.TamanhoFontPrint, fontStyle))
             {
-                float height = (float)font.GetHeight(e.Graphics);
+                float height = font.GetHeight(e.Graphics);
                 float x = e.MarginBounds.Left;
-                float num = e.MarginBounds.Top;
+                float y = e.MarginBounds.Top;
                 imprimirDocumento.NumeroPagina++;
-                while (num + height < e.MarginBounds.Bottom && imprimirDocumento.Offset <= imprimirDocumento.Texto.GetUpperBound(0))
+                while (y + height < e.MarginBounds.Bottom && imprimirDocumento.Offset <= imprimirDocumento.Texto.GetUpperBound(0))
                 {
-                    e.Graphics.DrawString(imprimirDocumento.Texto[imprimirDocumento.Offset], font, Brushes.Black, x, num);
+                    e.Graphics.DrawString(imprimirDocumento.Texto[imprimirDocumento.Offset], font, Brushes.Black, x, y);
                     imprimirDocumento.Offset++;
-                    num += height;
+                    y += height;
                 }
                 if (imprimirDocumento.Offset <= imprimirDocumento.Texto.GetUpperBound(0))
                 {
@@ -442,7 +442,7 @@ namespace LocalSyviNex.Programa
                 if (idStatus == 0) return;
                 ControladorStatusPedido.AlterarStatusPedidos(this._pedidoViewModel.IdPedido, idStatus, null, Util.Empresa.IdEmpresa).Wait();
                 this._pedidoViewModel = ControladorPedido.BuscarPedidoPorId(this._pedidoViewModel.IdPedido, Util.Empresa.IdEmpresa);
-                if (this._pedidoViewModel != null) this._pedidoViewModel.TotalPedidosRealizados = (long)ControladorPedido.QtdeDePedidosRealizados(this._pedidoViewModel.IdCliente, _pedidoViewModel.IdEmpresa);
+                if (this._pedidoViewModel != null) this._pedidoViewModel.TotalPedidosRealizados = ControladorPedido.QtdeDePedidosRealizados(this._pedidoViewModel.IdCliente, _pedidoViewModel.IdEmpresa);
                 if (this._pedidoViewModel.IdStatusPedido == 2)
                 {
                     if (ConfigurationManager.AppSettings["ImprimeDiretoAoAprovar"] == "1" || Util.MensagemConfirmacaoSimNao("Deseja imprimir o pedido agora?"))
