@@ -55,14 +55,14 @@ namespace LocalPrint.TextOnly
       // With OriginAtMargins the margin area is the drawable width; otherwise the printable area,
       // swapped in landscape.
       float width = (float)Math.Floor(
-        1 * (((PrintDocument)sender).OriginAtMargins ? e.MarginBounds.Width :
+        ((PrintDocument)sender).OriginAtMargins ? e.MarginBounds.Width :
         e.PageSettings.Landscape ? e.PageSettings.PrintableArea.Height :
-        e.PageSettings.PrintableArea.Width));
+        e.PageSettings.PrintableArea.Width);
 
       float height = (float)Math.Floor(
-        1 * (((PrintDocument)sender).OriginAtMargins ? e.MarginBounds.Height :
+        ((PrintDocument)sender).OriginAtMargins ? e.MarginBounds.Height :
         e.PageSettings.Landscape ? e.PageSettings.PrintableArea.Width :
-        e.PageSettings.PrintableArea.Height));
+        e.PageSettings.PrintableArea.Height);
 
       string texto = string.Empty;
       int yPosicao = 0;
@@ -81,7 +81,7 @@ namespace LocalPrint.TextOnly
         SizeF tamanhoTexto = e.Graphics.MeasureString(
           texto,
           fLocal,
-          (int)(width * 1));
+          (int)width);
 
         // A line with its own StringFormat gets the full width so alignment spans the paper.
         if (linhaImpressao.stringFormat != null)
@@ -102,7 +102,7 @@ namespace LocalPrint.TextOnly
       }
 
       // Trailing dots feed paper past the cutter so the last line is not cut off.
-      SizeF tr = e.Graphics.MeasureString(".\n\n", f, (int)(width * (double)1));
+      SizeF tr = e.Graphics.MeasureString(".\n\n", f, (int)width);
       e.Graphics.DrawString(
         ".\n.\n",
         f,

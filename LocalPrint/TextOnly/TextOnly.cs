@@ -172,42 +172,42 @@ namespace LocalPrint.TextOnly
                         texto = texto.Replace("1/4", "@1/4");
                         // An "@" already present in the text also splits it. When the text begins
                         // with a marker, the first element is empty and yields no chunk.
-                        var meio = texto.Split('@');
-                        foreach (var texto1 in meio)
+                        var partes = texto.Split('@');
+                        foreach (var parte in partes)
                         {
-                            for (int i = 0; i < texto1.Length; i += tam)
+                            for (int i = 0; i < parte.Length; i += tam)
                             {
-                                var teste = texto1.Substring(i, Math.Min(tam, texto1.Length - i)).Trim();
+                                var pedaco = parte.Substring(i, Math.Min(tam, parte.Length - i)).Trim();
 
-                                yield return tam > teste.Length ? orientacao.Equals(Orientacao.DIREITA) ? teste.PadRight(tam) : teste.PadLeft(tam) : teste;
+                                yield return tam > pedaco.Length ? orientacao.Equals(Orientacao.DIREITA) ? pedaco.PadRight(tam) : pedaco.PadLeft(tam) : pedaco;
                             }
                         }
                     }
                     else if (texto.Contains("1/3"))
                     {
                         texto = texto.Replace("1/3", "@1/3");
-                        var meio = texto.Split('@');
-                        foreach (var texto1 in meio)
+                        var partes = texto.Split('@');
+                        foreach (var parte in partes)
                         {
-                            for (int i = 0; i < texto1.Length; i += tam)
+                            for (int i = 0; i < parte.Length; i += tam)
                             {
-                                var teste = texto1.Substring(i, Math.Min(tam, texto1.Length - i)).Trim();
+                                var pedaco = parte.Substring(i, Math.Min(tam, parte.Length - i)).Trim();
 
-                                yield return tam > teste.Length ? orientacao.Equals(Orientacao.DIREITA) ? teste.PadRight(tam) : teste.PadLeft(tam) : teste;
+                                yield return tam > pedaco.Length ? orientacao.Equals(Orientacao.DIREITA) ? pedaco.PadRight(tam) : pedaco.PadLeft(tam) : pedaco;
                             }
                         }
                     }
                     else if (texto.Contains("1/2"))
                     {
                         texto = texto.Replace("1/2", "@1/2");
-                        var meio = texto.Split('@');
-                        foreach (var texto1 in meio)
+                        var partes = texto.Split('@');
+                        foreach (var parte in partes)
                         {
-                            for (int i = 0; i < texto1.Length; i += tam)
+                            for (int i = 0; i < parte.Length; i += tam)
                             {
-                                var teste = texto1.Substring(i, Math.Min(tam, texto1.Length - i)).Trim();
+                                var pedaco = parte.Substring(i, Math.Min(tam, parte.Length - i)).Trim();
 
-                                yield return tam > teste.Length ? orientacao.Equals(Orientacao.DIREITA) ? teste.PadRight(tam) : teste.PadLeft(tam) : teste;
+                                yield return tam > pedaco.Length ? orientacao.Equals(Orientacao.DIREITA) ? pedaco.PadRight(tam) : pedaco.PadLeft(tam) : pedaco;
                             }
                         }
                     }
@@ -217,9 +217,9 @@ namespace LocalPrint.TextOnly
                 {
                     for (int i = 0; i < texto.Length; i += tam)
                     {
-                        var teste = texto.Substring(i, Math.Min(tam, texto.Length - i)).Trim();
+                        var pedaco = texto.Substring(i, Math.Min(tam, texto.Length - i)).Trim();
 
-                        yield return tam > teste.Length ? orientacao.Equals(Orientacao.DIREITA) ? teste.PadRight(tam) : teste.PadLeft(tam) : teste;
+                        yield return tam > pedaco.Length ? orientacao.Equals(Orientacao.DIREITA) ? pedaco.PadRight(tam) : pedaco.PadLeft(tam) : pedaco;
                     }
                 }
             }
@@ -240,8 +240,8 @@ namespace LocalPrint.TextOnly
                 // printed lines.
                 for (int i = 0; i < texto.Length; i += _qtdColunas)
                 {
-                    var por = texto.Substring(i, Math.Min(_qtdColunas, texto.Length - i)).Trim();
-                    retorno += por.Length < _qtdColunas ? PreencherEspaco(por, Orientacao.DIREITA) : por;
+                    var pedaco = texto.Substring(i, Math.Min(_qtdColunas, texto.Length - i)).Trim();
+                    retorno += pedaco.Length < _qtdColunas ? PreencherEspaco(pedaco, Orientacao.DIREITA) : pedaco;
                 }
             }
             if (pularLinha)
@@ -316,7 +316,7 @@ namespace LocalPrint.TextOnly
                 case ModeloDeImpressao.COZINHA:
                     // The kitchen layout uses the same method for every paper code. Only the
                     // grouping flag changes.
-                    retorno = FormatarModeloCozinha(pedido, config.ModeloImpressao == 13 || config.ModeloImpressao == 15 ? true : false);
+                    retorno = FormatarModeloCozinha(pedido, config.ModeloImpressao == 13 || config.ModeloImpressao == 15);
                     break;
                 case ModeloDeImpressao.BALCAO:
                         switch (config.ModeloImpressao)
@@ -390,7 +390,7 @@ namespace LocalPrint.TextOnly
                         // non-zero.
                         var qtdes = FormatarTexto(item.Sum(x => x.QtdeDeSabores) == 0 ? item.Sum(x => x.Qtde).ToString() : $"{item.Sum(x => x.QtdeDeSabores)} {(item.Sum(x => x.QtdeDeSabores) > 1 ? "sabores" : "sabor")}", percentualQtd, Orientacao.ESQUERDA);
                         int maior = DefinirMaiorNumero(produtos.Count(), qtdes.Count());
-                        var erros = string.Empty;
+                        var linha = string.Empty;
                         // Prints one row for each wrapped line of the longer column. When the name
                         // has run out of lines, its column is filled with blanks so the quantity
                         // stays aligned. When the quantity has run out, the row is left short and
@@ -398,13 +398,13 @@ namespace LocalPrint.TextOnly
                         for (int i = 0; i < maior; i++)
                         {
                             if (i < produtos.Count())
-                                erros += produtos.ElementAt(i);
+                                linha += produtos.ElementAt(i);
                             else
-                                erros += AplicarEspacamentoVazio(percentualProduto);
+                                linha += AplicarEspacamentoVazio(percentualProduto);
                             if (i < qtdes.Count())
-                                erros += DefinirTamanhoDireita(qtdes.ElementAt(i), percentualQtd);
-                            _sb.Append(PreencherEspaco(erros));
-                            erros = string.Empty;
+                                linha += DefinirTamanhoDireita(qtdes.ElementAt(i), percentualQtd);
+                            _sb.Append(PreencherEspaco(linha));
+                            linha = string.Empty;
                         }
                         // Each ingredient list gets a "#..." heading line unless it contains "@@".
                         // The list itself is then printed one entry per "<br>" segment.
@@ -443,17 +443,17 @@ namespace LocalPrint.TextOnly
                         var produtos = FormatarTexto(item.NomeProduto.Replace("<br>", " "), percentualProduto);
                         var qtdes = FormatarTexto(item.QtdeDeSabores == 0 ? item.Qtde.ToString() : $"{item.QtdeDeSabores} {(item.QtdeDeSabores > 1 ? "sabores" : "sabor")}", percentualQtd, Orientacao.ESQUERDA);
                         int maior = DefinirMaiorNumero(produtos.Count(), qtdes.Count());
-                        var erros = string.Empty;
+                        var linha = string.Empty;
                         for (int i = 0; i < maior; i++)
                         {
                             if (i < produtos.Count())
-                                erros += produtos.ElementAt(i);
+                                linha += produtos.ElementAt(i);
                             else
-                                erros += AplicarEspacamentoVazio(percentualProduto);
+                                linha += AplicarEspacamentoVazio(percentualProduto);
                             if (i < qtdes.Count())
-                                erros += DefinirTamanhoDireita(qtdes.ElementAt(i), percentualQtd);
-                            _sb.Append(PreencherEspaco(erros));
-                            erros = string.Empty;
+                                linha += DefinirTamanhoDireita(qtdes.ElementAt(i), percentualQtd);
+                            _sb.Append(PreencherEspaco(linha));
+                            linha = string.Empty;
                         }
                         if (!string.IsNullOrEmpty(item.ListIngredientesAdicionais))
                         {
@@ -543,17 +543,17 @@ namespace LocalPrint.TextOnly
                         var produtos = FormatarTexto($"{item.Sum(x => x.Qtde)}::{item.First().NomeProduto.Replace("<br>", " ").Replace("\n", " ")}", percentualProduto);
                         var valores = FormatarTexto(item.Sum(x => x.ValorItem).ToString(), percentualTotal, Orientacao.ESQUERDA);
                         int maior = DefinirMaiorNumero(produtos.Count(), valores.Count());
-                        var erros = string.Empty;
+                        var linha = string.Empty;
                         for (int i = 0; i < maior; i++)
                         {
                             if (i < produtos.Count())
-                                erros += produtos.ElementAt(i);
+                                linha += produtos.ElementAt(i);
                             else
-                                erros += AplicarEspacamentoVazio(percentualProduto);
+                                linha += AplicarEspacamentoVazio(percentualProduto);
                             if (i < valores.Count())
-                                erros += DefinirTamanhoDireita(valores.ElementAt(i), percentualTotal);
-                            _sb.Append(PreencherEspaco(erros));
-                            erros = string.Empty;
+                                linha += DefinirTamanhoDireita(valores.ElementAt(i), percentualTotal);
+                            _sb.Append(PreencherEspaco(linha));
+                            linha = string.Empty;
                         }
                     }
                 }
@@ -566,17 +566,17 @@ namespace LocalPrint.TextOnly
                         var produtos = FormatarTexto($"{item.Qtde}::{item.NomeProduto.Replace("<br>", " ").Replace("\n", " ")}", percentualProduto);
                         var valores = FormatarTexto(item.ValorItem.ToString(), percentualTotal, Orientacao.ESQUERDA);
                         int maior = DefinirMaiorNumero(produtos.Count(), valores.Count());
-                        var erros = string.Empty;
+                        var linha = string.Empty;
                         for (int i = 0; i < maior; i++)
                         {
                             if (i < produtos.Count())
-                                erros += produtos.ElementAt(i);
+                                linha += produtos.ElementAt(i);
                             else
-                                erros += AplicarEspacamentoVazio(percentualProduto);
+                                linha += AplicarEspacamentoVazio(percentualProduto);
                             if (i < valores.Count())
-                                erros += DefinirTamanhoEsquerda(valores.ElementAt(i), percentualTotal);
-                            _sb.Append(PreencherEspaco(erros));
-                            erros = string.Empty;
+                                linha += DefinirTamanhoEsquerda(valores.ElementAt(i), percentualTotal);
+                            _sb.Append(PreencherEspaco(linha));
+                            linha = string.Empty;
                         }
                     }
                 }
@@ -589,9 +589,9 @@ namespace LocalPrint.TextOnly
                 _sb.Append(PreencherEspaco(DefinirTamanhoDireita("VALOR ITENS:", 50) + DefinirTamanhoEsquerda(pedido.ValorItensPedido.ToString(), 50), Orientacao.DIREITA));
                 // Discount and prepaid amounts are printed only when positive. The delivery fee is
                 // always printed, even when it is zero.
-                if (pedido.Desconto > (decimal)0.0)
+                if (pedido.Desconto > 0)
                     _sb.Append(PreencherEspaco(DefinirTamanhoDireita("DESCONTO:", 50) + DefinirTamanhoEsquerda(pedido.Desconto.ToString(), 50), Orientacao.DIREITA));
-                if (pedido.ValorPrePago > (decimal)0.0)
+                if (pedido.ValorPrePago > 0)
                     _sb.Append(PreencherEspaco(DefinirTamanhoDireita("VALOR PRÉ PRAGO:", 50) + DefinirTamanhoEsquerda(pedido.ValorPrePago.ToString(), 50), Orientacao.DIREITA));
                 _sb.Append(PreencherEspaco(DefinirTamanhoDireita("TAXA ENTREGA:", 50) + DefinirTamanhoEsquerda(pedido.TaxaEntrega.ToString(), 50), Orientacao.DIREITA));
                 // Change lines are printed only when a value is present. "TROCO P/" is the cash
@@ -694,17 +694,17 @@ namespace LocalPrint.TextOnly
                     var produtos = FormatarTexto($"{item.Qtde}::{item.NomeProduto.Replace("<br>", " ").Replace("\n", " ")}", percentualProduto);
                     var valores = FormatarTexto(item.ValorItem.ToString(), percentualTotal, Orientacao.ESQUERDA);
                     int maior = DefinirMaiorNumero(produtos.Count(), valores.Count());
-                    var erros = string.Empty;
+                    var linha = string.Empty;
                     for (int i = 0; i < maior; i++)
                     {
                         if (i < produtos.Count())
-                            erros += produtos.ElementAt(i);
+                            linha += produtos.ElementAt(i);
                         else
-                            erros += AplicarEspacamentoVazio(percentualProduto);
+                            linha += AplicarEspacamentoVazio(percentualProduto);
                         if (i < valores.Count())
-                            erros += DefinirTamanhoEsquerda(valores.ElementAt(i), percentualTotal);
-                        _sb.Append(PreencherEspaco(erros));
-                        erros = string.Empty;
+                            linha += DefinirTamanhoEsquerda(valores.ElementAt(i), percentualTotal);
+                        _sb.Append(PreencherEspaco(linha));
+                        linha = string.Empty;
                     }
                     if (!string.IsNullOrEmpty(item.ListIngredientesAdicionais))
                     {
@@ -737,9 +737,9 @@ namespace LocalPrint.TextOnly
                 _sb.Append(CentralizarTexto("PAGAMENTO"));
                 _sb.Append(ObterTracejado());
                 _sb.Append(PreencherEspaco(DefinirTamanhoDireita("VALOR ITENS:", 50) + DefinirTamanhoEsquerda(pedido.ValorItensPedido.ToString(), 50), Orientacao.DIREITA));
-                if (pedido.Desconto > (decimal)0.0)
+                if (pedido.Desconto > 0)
                     _sb.Append(PreencherEspaco(DefinirTamanhoDireita("DESCONTO:", 50) + DefinirTamanhoEsquerda(pedido.Desconto.ToString(), 50), Orientacao.DIREITA));
-                if (pedido.ValorPrePago > (decimal)0.0)
+                if (pedido.ValorPrePago > 0)
                     _sb.Append(PreencherEspaco(DefinirTamanhoDireita("VALOR PRÉ PRAGO:", 50) + DefinirTamanhoEsquerda(pedido.ValorPrePago.ToString(), 50), Orientacao.DIREITA));
                 _sb.Append(PreencherEspaco(DefinirTamanhoDireita("TAXA ENTREGA:", 50) + DefinirTamanhoEsquerda(pedido.TaxaEntrega.ToString(), 50), Orientacao.DIREITA));
                 if (pedido.Troco != null)
@@ -832,17 +832,17 @@ namespace LocalPrint.TextOnly
                     var produtos = FormatarTexto($"{item.Qtde}::{item.NomeProduto.Replace("<br>", " ")}", percentualProduto);
                     var valores = FormatarTexto(item.ValorItem.ToString(), percentualTotal, Orientacao.ESQUERDA);
                     int maior = DefinirMaiorNumero(produtos.Count(), valores.Count());
-                    var erros = string.Empty;
+                    var linha = string.Empty;
                     for (int i = 0; i < maior; i++)
                     {
                         if (i < produtos.Count())
-                            erros += produtos.ElementAt(i);
+                            linha += produtos.ElementAt(i);
                         else
-                            erros += AplicarEspacamentoVazio(percentualProduto);
+                            linha += AplicarEspacamentoVazio(percentualProduto);
                         if (i < valores.Count())
-                            erros += DefinirTamanhoDireita(valores.ElementAt(i), percentualTotal);
-                        _sb.Append(PreencherEspaco(erros));
-                        erros = string.Empty;
+                            linha += DefinirTamanhoDireita(valores.ElementAt(i), percentualTotal);
+                        _sb.Append(PreencherEspaco(linha));
+                        linha = string.Empty;
                     }
                     if (!string.IsNullOrEmpty(item.ListIngredientesAdicionais))
                     {
@@ -873,9 +873,9 @@ namespace LocalPrint.TextOnly
                 _sb.Append(CentralizarTexto("PAGAMENTO"));
                 _sb.Append(ObterTracejado());
                 _sb.Append(PreencherEspaco(DefinirTamanhoDireita("VALOR ITENS:", 50) + DefinirTamanhoEsquerda(pedido.ValorItensPedido.ToString(), 50), Orientacao.DIREITA));
-                if (pedido.Desconto > (decimal)0.0)
+                if (pedido.Desconto > 0)
                     _sb.Append(PreencherEspaco(DefinirTamanhoDireita("DESCONTO:", 50) + DefinirTamanhoEsquerda(pedido.Desconto.ToString(), 50), Orientacao.DIREITA));
-                if (pedido.ValorPrePago > (decimal)0.0)
+                if (pedido.ValorPrePago > 0)
                     _sb.Append(PreencherEspaco(DefinirTamanhoDireita("VALOR PRÉ PRAGO:", 50) + DefinirTamanhoEsquerda(pedido.ValorPrePago.ToString(), 50), Orientacao.DIREITA));
                 _sb.Append(PreencherEspaco(DefinirTamanhoDireita("TAXA ENTREGA:", 50) + DefinirTamanhoEsquerda(pedido.TaxaEntrega.ToString(), 50), Orientacao.DIREITA));
                 if (pedido.Troco != null)
@@ -1245,9 +1245,9 @@ namespace LocalPrint.TextOnly
                 linhas.Add(new LinhaImpressao("\n"));
                 linhas.Add(new LinhaImpressao("** PAGAMENTO **", true, fontSize * 1.1, new StringFormat { Alignment = StringAlignment.Center }));
                 linhas.Add(new LinhaImpressao("VALOR ITENS: " + pedido.ValorItensPedido.ToString(), negrito, fontSize));
-                if (pedido.Desconto > (decimal)0.0)
+                if (pedido.Desconto > 0)
                     linhas.Add(new LinhaImpressao("DESCONTO: " + pedido.Desconto.ToString(), negrito, fontSize));
-                if (pedido.ValorPrePago > (decimal)0.0)
+                if (pedido.ValorPrePago > 0)
                     linhas.Add(new LinhaImpressao("VALOR PRÉ PRAGO: " + pedido.ValorPrePago.ToString(), negrito, fontSize));
                 linhas.Add(new LinhaImpressao("TAXA ENTREGA: " + pedido.TaxaEntrega.ToString(), negrito, fontSize));
                 // Change and payment-method lines grow by 10% only when bold is configured.
