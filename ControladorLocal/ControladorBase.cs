@@ -21,7 +21,7 @@ public abstract class ControladorBase
                 httpClient.Timeout = TimeSpan.FromSeconds(_TimeOut);
             }
 
-            httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", Util.tokenViewModel);
+            httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", Util.token);
 
             httpClient.BaseAddress = new Uri(ConfigurationManager.AppSettings["UrlApi"]);
             httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));

@@ -26,7 +26,7 @@ namespace ControladorLocal
                 if (!string.IsNullOrEmpty(_token))
                 {
                     // Salvar token global (Util)
-                    Util.tokenViewModel = _token;
+                    Util.token = _token;
 
                     // (Opcional) Armazenar email e senha para possível reautenticação futura
                     Util.emailReautenticar = Username;
@@ -58,7 +58,7 @@ namespace ControladorLocal
 
                 if (!string.IsNullOrEmpty(novoToken))
                 {
-                    Util.tokenViewModel = novoToken;
+                    Util.token = novoToken;
                     return true;
                 }
             }

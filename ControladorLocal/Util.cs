@@ -5,7 +5,7 @@ namespace ControladorLocal
     public static class Util
     {
         // Propriedade estática para armazenar o token global
-        public static string tokenViewModel { get; set; }
+        public static string token { get; set; }
         public static string emailReautenticar { get; set; }
         public static string senhaReautenticar { get; set; }
 

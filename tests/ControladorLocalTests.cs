@@ -51,10 +51,10 @@ namespace Tests
         public void Token_recusado_faz_relogar()
         {
             int aprovados = ControladorPedido.BuscarPedidosDoDiaAtual(1).Count(p => p.IdStatusPedido == 2);
-            ControladorLocal.Util.tokenViewModel = "expirado";
+            ControladorLocal.Util.token = "expirado";
 
             Assert.Equal(aprovados, ControladorPedido.BuscarPedidoEmpresaDelivery(1, 2));
-            Assert.NotEqual("expirado", ControladorLocal.Util.tokenViewModel);
+            Assert.NotEqual("expirado", ControladorLocal.Util.token);
         }
 
         [Fact]
