@@ -18,7 +18,7 @@ namespace LocalSyviNex
         /// <summary>
         /// Name of the credentials file (elements Login and Senha) that LerXml reads.
         /// </summary>
-        public const string MultiVersao = "credenciais.xml";
+        public const string ArquivoCredenciais = "credenciais.xml";
 
         /// <summary>
         /// The credentials file lives beside the program.

@@ -18,7 +18,7 @@ namespace LocalSyviNex.Classes
         /// </summary>
         public static ObjXmlEmpresa LerArquivoXml()
         {
-            string path = Path.Combine(Util.ObterCaminhoArquivoXml(), Util.MultiVersao);
+            string path = Path.Combine(Util.ObterCaminhoArquivoXml(), Util.ArquivoCredenciais);
             XmlDocument doc = new XmlDocument();
             doc.Load(path);
 
