@@ -113,9 +113,7 @@ namespace EntitiesViewModel.Entities
          {
             if (TempoParaEntregaEmMinutos.HasValue)
             {
-               var dataPedido = DataPedido;
-
-               return dataPedido.AddMinutes(TempoParaEntregaEmMinutos.Value);
+               return DataPedido.AddMinutes(TempoParaEntregaEmMinutos.Value);
             }
 
             return null;

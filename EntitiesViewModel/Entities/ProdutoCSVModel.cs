@@ -93,7 +93,7 @@ namespace EntitiesViewModel.Entities
          int inteiro = 0;
 
          if (int.TryParse(dado, out inteiro))
-            return inteiro == 0 ? false : true;
+            return inteiro != 0;
 
          return dado.Equals("T");
       }

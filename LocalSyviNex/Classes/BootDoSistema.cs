@@ -77,7 +77,7 @@ namespace LocalSyviNex.Classes
             // Convert.ToInt32 on a null boxed value would give 0.
             configSistemaLocal.ModeloImpressao = Convert.ToInt32(XmlEmpresaCadastroPrint.ModeloImpressao);
             configSistemaLocal.TipoImpressao = (int)Enums.TipoImpressao.Text;
-            configSistemaLocal.TamanhoFontPrint = Convert.ToInt32(XmlEmpresaCadastroPrint.TamanhoFontPrint);
+            configSistemaLocal.TamanhoFontPrint = XmlEmpresaCadastroPrint.TamanhoFontPrint;
             configSistemaLocal.Negrito = true;
             configSistemaLocal.Ativo = true;
             // Saved as the active default with bold text and one copy; only the header lines,
